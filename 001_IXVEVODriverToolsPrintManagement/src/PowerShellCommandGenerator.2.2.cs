@@ -1,0 +1,384 @@
+using IXVEVO.Driver.Tools.PowershellCmdProcessor;
+using IXVEVO.Driver.Tools.PrinterSettings;
+using System;
+using System.Collections.Generic;
+using System.Collections.ObjectModel;
+using System.IO;
+using System.IO.Compression;
+using System.Linq;
+using System.Management.Automation;
+using System.Printing;
+using System.Runtime.InteropServices;
+using System.Security.Principal;
+using System.Text;
+using System.Xml.Linq;
+#pragma warning disable 1591, 1573
+
+
+namespace IXVEVO.Driver.Tools.PrintManagementLib
+{
+    public partial class PowerShellCommandGenerator : IPowerShellCommandGenerator
+    {
+        private void ApplyJobCommandsRemovalSettings(Dictionary<string, string> jobCmdsParam, XDocument defaultPT, string PTPath, string QueueName)
+        {
+            string incomingPTPath = PTPath + @"\IncomingPT_Default_" + QueueName + ".xml";
+            string incomingPCPath = PTPath + @"\IncomingPC_" + QueueName + ".xml";
+
+            try
+            {
+                XNamespace pskNS = "http://schemas.microsoft.com/windows/2003/08/printing/printschemaframework";
+                XNamespace psfNS = "http://www.w3.org/2001/XMLSchema-instance";
+
+                XElement existingJobCommandsNode = (from item in defaultPT.Root.Descendants(pskNS + "Feature")
+                                                    where item.Attribute("name").Value == "ns0000:JobCommandsRemoval"
+                                                    select item).FirstOrDefault();
+
+                if (existingJobCommandsNode == null)
+                {
+                    logger.Warn("JobCommandsRemoval feature node not found in Default Print Ticket.");
+                    return;
+                }
+
+                // Build the RemoveSpecificCommands value based on selected checkboxes
+                string removeCommandsValue;
+
+                // Check if "Remove All" is selected
+                if (jobCmdsParam.ContainsKey("Job Commands Removal_Job Accounting Attributes") &&
+                    jobCmdsParam["Job Commands Removal_Job Accounting Attributes"].Equals("Remove All"))
+                {
+                    removeCommandsValue = "1-9"; // Remove All
+                }
+                else
+                {
+                    // Build individual command indices based on checkbox states
+                    List<string> commandIndices = new List<string>();
+
+                    // Map checkbox keys to their corresponding command indices
+                    Dictionary<string, string> checkboxToCommandMap = new Dictionary<string, string>
+                    {
+                        { "Job Commands Removal_Job Accounting Attributes_User Name", "1" },
+                        { "Job Commands Removal_Job Accounting Attributes_Host Name", "2" },
+                        { "Job Commands Removal_Job Accounting Attributes_Domain Name", "3" },
+                        { "Job Commands Removal_Job Accounting Attributes_Time Stamp", "4" },
+                        { "Job Commands Removal_Job Accounting Attributes_UUID", "5" },
+                        { "Job Commands Removal_Job Accounting Attributes_Department Access Code", "9" }
+                    };
+
+                    // Check each checkbox and add corresponding command if checked
+                    foreach (var mapping in checkboxToCommandMap)
+                    {
+                        if (jobCmdsParam.ContainsKey(mapping.Key) &&
+                            jobCmdsParam[mapping.Key].Equals("Remove"))
+                        {
+                            commandIndices.Add(mapping.Value);
+                        }
+                    }
+
+                    // Build the range string for selected commands
+                    removeCommandsValue = BuildRangeString(commandIndices);
+                }
+
+                // Only proceed if we have commands to remove
+                if (!string.IsNullOrEmpty(removeCommandsValue))
+                {
+                    XElement jobCmdsNode = new XElement(pskNS + "Feature",
+                        new XAttribute("name", "ns0000:JobCommandsRemoval"));
+
+                    XElement xoptn = new XElement(pskNS + "Option",
+                        new XAttribute("name", "ns0000:RemoveSpecificCommands"));
+
+                    XElement xpp = new XElement(pskNS + "ScoredProperty",
+                        new XAttribute("name", "ns0000:JobAcctRangeCommand"));
+
+                    var vn = new XElement(pskNS + "ParameterRef",
+                        new XAttribute("name", "ns0000:JobAcctRangeCommandValue"));
+
+                    xpp.Add(vn);
+                    xoptn.Add(xpp);
+                    jobCmdsNode.Add(xoptn);
+
+                    existingJobCommandsNode.AddAfterSelf(jobCmdsNode);
+                    existingJobCommandsNode.Remove();
+
+                    XElement existingParamInitNode = (from item in defaultPT.Root.Descendants(pskNS + "ParameterInit")
+                                                      where item.Attribute("name").Value == "ns0000:JobAcctRangeCommandValue"
+                                                      select item).FirstOrDefault();
+                    if (existingParamInitNode != null)
+                        existingParamInitNode.Remove();
+
+                    XElement lastParamInitNode = (from item in defaultPT.Root.Descendants(pskNS + "ParameterInit")
+                                                  select item).Last();
+
+                    XElement paramInit = new XElement(pskNS + "ParameterInit",
+                        new XAttribute("name", "ns0000:JobAcctRangeCommandValue"));
+
+                    XElement valueElement = new XElement(pskNS + "Value", new XAttribute(psfNS + "type", "xsd:string"));
+                    valueElement.SetValue(removeCommandsValue);
+                    paramInit.Add(valueElement);
+
+                    lastParamInitNode.AddAfterSelf(paramInit);
+
+                    defaultPT.Save(incomingPTPath);
+                    logger.Info($"Successfully applied Job Commands Removal settings (RemoveSpecificCommands: {removeCommandsValue})");
+                }
+            }
+            catch (Exception ex)
+            {
+                logger.Error($"Error applying Job Commands Removal settings: {ex.Message}");
+            }
+        }
+
+        // Helper method to build range string from list of indices
+        private string BuildRangeString(List<string> indices)
+        {
+            if (indices == null || indices.Count == 0)
+                return string.Empty;
+
+            // Convert to integers and sort them
+            List<int> sortedIndices = indices.Select(int.Parse).OrderBy(x => x).ToList();
+
+            List<string> ranges = new List<string>();
+            int rangeStart = sortedIndices[0];
+            int rangeEnd = sortedIndices[0];
+
+            for (int i = 1; i < sortedIndices.Count; i++)
+            {
+                if (sortedIndices[i] == rangeEnd + 1)
+                {
+                    // Continue the current range
+                    rangeEnd = sortedIndices[i];
+                }
+                else
+                {
+                    // End current range and start a new one
+                    ranges.Add(rangeStart == rangeEnd ? rangeStart.ToString() : $"{rangeStart}-{rangeEnd}");
+                    rangeStart = sortedIndices[i];
+                    rangeEnd = sortedIndices[i];
+                }
+            }
+
+            // Add the final range
+            ranges.Add(rangeStart == rangeEnd ? rangeStart.ToString() : $"{rangeStart}-{rangeEnd}");
+
+            return string.Join(",", ranges);
+        }
+
+        public void UpdatePDL(string queuename, string pdl, bool force)
+        {
+            if (!String.IsNullOrWhiteSpace(queuename) && !String.IsNullOrWhiteSpace(pdl))
+            {
+                pdl = pdl.ToUpper(); // Convert pdl to uppercase for consistency
+                Dictionary<string, string> productDict = new Dictionary<string, string>{
+                    { "PCL6".ToUpper(), "1284_CID_HPLJPDLV1" },
+                    { "PS".ToUpper(), "1284_CID_HPLJPDLV1" },
+                    { "PCL3".ToUpper(), "1284_CID_HPIJCCAV1" },
+                    {"PCLmS".ToUpper(), "1284_CID_HPLJPCLMSMV2" }
+                };
+
+                if (force && productDict.TryGetValue(pdl, out var cidValue))
+                {
+                    string cidCommand = CreateSetPropertyCommand(queuename, "Config:Product_CID", cidValue);
+                    if (objPowershell.VExecute(cidCommand, false, out _))
+                    {
+                        logger.Info($"Successfully applied Config:Product_CID setting to {cidValue}");
+                    }
+                    else
+                    {
+                        logger.Error($"Failed to apply Config:Product_CID setting to {cidValue}");
+                    }
+                }
+
+                string queueCommand = CreateSetPropertyCommand(queuename, "UserDefinedPDL", "Product_" + pdl);
+
+                if (objPowershell.VExecute(queueCommand, false, out _))
+                {
+                    Console.WriteLine("Successfully applied " + pdl + " setting");
+                    logger.Info("Successfully applied " + pdl + " setting");
+                }
+                else
+                {
+                    Console.WriteLine("Failed to apply " + pdl + " setting");
+                    logger.Error("Failed to apply " + pdl + " setting");
+                }
+
+                if (!force)
+                {
+                    Collection<PSObject> results;
+                    string cidStr = null;
+                    string command;
+                    command = CreateGetPropertyCommand(queuename, "Config:Product_CID");
+                    if (objPowershell.VExecute(command, false, out results))
+                    {
+                        foreach (PSObject obj in results)
+                        {
+                            foreach (PSPropertyInfo property in obj.Properties)
+                            {
+                                if (string.Compare(property.Name, "Value") == 0)
+                                {
+                                    cidStr = ((object)property.Value).ToString();
+                                }
+                            }
+                        }
+                        if (productDict.TryGetValue(pdl, out var expectedCidValue)
+                            && cidStr != expectedCidValue)
+                        {
+                            Console.WriteLine("Warning: CID has a mismatch and printing may fail. Use forcepdl command to continue.");
+                            return;
+                        }
+                    }
+                }
+            }
+            else
+            {
+                logger.Error("[updatepdl]: queuename and pdl not specified");
+            }
+        }
+        public void UpdateAnalytics( string queuename)
+        {
+            if (!String.IsNullOrWhiteSpace(queuename))
+            {
+                string originalAdmin = "DeclineForAll";
+
+                string encodedAdmin = Convert.ToBase64String(Encoding.UTF8.GetBytes(originalAdmin));
+                string queueCommand = CreateSetPropertyCommand(queuename, "AdminConsent", encodedAdmin);
+
+                if (objPowershell.VExecute(queueCommand, false, out _))
+                {
+                    Console.WriteLine("Successfully Disabled Application Analytics");
+                    logger.Info("Successfully Disabled Application Analytics");
+                }
+                else
+                {
+                    Console.WriteLine("Failed to Disable Application Analytics");
+                    logger.Error("Failed to  Disable Application Analytics");
+                }
+            }
+        }
+
+        public ObservableCollection<string> GetPrinterPortNames()
+        {
+            ObservableCollection<string> names = new ObservableCollection<string>();
+
+            logger.Info("Getting all Existing printer ports");
+
+            Collection<PSObject> results;
+            string command = "Get-PrinterPort";
+
+            if (objPowershell.VExecute(command, false, out results))
+            {
+                foreach (PSObject obj in results)
+                {
+                    foreach (PSPropertyInfo property in obj.Properties)
+                    {
+                        if (string.Compare(property.Name, "Name") == 0)
+                        {
+                            names.Add(((object)property.Value).ToString());
+                        }
+                    }
+                }
+            }
+            return names;
+        }
+        [StructLayout(LayoutKind.Sequential)]
+        public class PRINTER_DEFAULTS
+        {
+            public string pDatatype;
+            public IntPtr pDevMode;
+            public int DesiredAccess;
+        }
+
+        internal static class StringCompressor
+        {
+            /// <summary>
+            /// Compresses the string.
+            /// </summary>
+            /// <param name="text">The text.</param>
+            public static string CompressString(string text)
+            {
+                byte[] buffer = Encoding.UTF8.GetBytes(text);
+                var memoryStream = new MemoryStream();
+                using (var gZipStream = new GZipStream(memoryStream, CompressionMode.Compress, true))
+                {
+                    gZipStream.Write(buffer, 0, buffer.Length);
+                }
+
+                memoryStream.Position = 0;
+
+                var compressedData = new byte[memoryStream.Length];
+                memoryStream.Read(compressedData, 0, compressedData.Length);
+
+                var gZipBuffer = new byte[compressedData.Length + 4];
+                Buffer.BlockCopy(compressedData, 0, gZipBuffer, 4, compressedData.Length);
+                Buffer.BlockCopy(BitConverter.GetBytes(buffer.Length), 0, gZipBuffer, 0, 4);
+                return Convert.ToBase64String(gZipBuffer);
+            }
+
+            /// <summary>
+            /// Decompresses the string.
+            /// </summary>
+            /// <param name="compressedText">The compressed text.</param>
+            public static string DecompressString(string compressedText)
+            {
+                byte[] gZipBuffer = Convert.FromBase64String(compressedText);
+                using (var memoryStream = new MemoryStream())
+                {
+                    int dataLength = BitConverter.ToInt32(gZipBuffer, 0);
+                    memoryStream.Write(gZipBuffer, 4, gZipBuffer.Length - 4);
+
+                    var buffer = new byte[dataLength];
+
+                    memoryStream.Position = 0;
+                    using (var gZipStream = new GZipStream(memoryStream, CompressionMode.Decompress))
+                    {
+                        gZipStream.Read(buffer, 0, buffer.Length);
+                    }
+
+                    return Encoding.UTF8.GetString(buffer);
+                }
+            }
+        }
+        // Structure for PORT_DATA_1
+        [StructLayout(LayoutKind.Sequential, CharSet = CharSet.Unicode)]
+        public struct PORT_DATA_1
+        {
+            public const int MAX_PORTNAME_LEN = 64;
+            public const int MAX_NETWORKNAME_LEN = 49;
+            public const int MAX_NETWORKNAME2_LEN = 128;
+            public const int MAX_SNMP_COMMUNITY_STR_LEN = 33;
+            public const int MAX_QUEUENAME_LEN = 33;
+            public const int MAX_IPADDR_STR_LEN = 16;
+            public const int MAX_ADDRESS_STR_LEN = 13;
+            public const int MAX_DEVICEDESCRIPTION_STR_LEN = 257;
+
+            [MarshalAs(UnmanagedType.ByValTStr, SizeConst = MAX_PORTNAME_LEN)]
+            public string sztPortName;  // Port name
+
+            public int dwVersion;
+
+            public int dwProtocol;
+
+            public int cbSize;
+
+            public int dwReserved;
+
+            [MarshalAs(UnmanagedType.ByValTStr, SizeConst = MAX_NETWORKNAME2_LEN)]
+            public string sztHostAddress;  // Host NAME/IP Address
+
+            [MarshalAs(UnmanagedType.ByValTStr, SizeConst = MAX_SNMP_COMMUNITY_STR_LEN)]
+            public string sztSNMPCommunity;
+
+            public int dwDoubleSpool;
+
+            [MarshalAs(UnmanagedType.ByValTStr, SizeConst = MAX_QUEUENAME_LEN)]
+            public string sztQueue;
+
+            [MarshalAs(UnmanagedType.ByValArray, SizeConst = 514)]
+            public byte[] Reserved;
+
+            public int dwPortNumber;
+            public int dwSNMPEnabled;
+            public int dwSNMPDevIndex;
+            public int dwPortMonitorMibIndex;
+        }
+    }
+}
