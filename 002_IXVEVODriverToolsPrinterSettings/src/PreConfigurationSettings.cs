@@ -51,6 +51,8 @@ namespace IXVEVO.Driver.Tools.PrinterSettings
                 // Runs only after a successful load, so Root is set; errors while walking features
                 // are caught per feature type and do not change the returned value.
                 PopulateFeatureList();
+                if (IsWriteToRegistry)
+                    new RegistryWriter(FeatureList, PrinterQueueName).WriteToRegistry();
             }
             else
             {

@@ -1,4 +1,4 @@
-using IXVEVO.ScalableTest.Framework.Logger;
+using IXVEVO.Driver.Tools.Logger;
 using System;
 using System.Runtime.InteropServices;
 using System.Text;

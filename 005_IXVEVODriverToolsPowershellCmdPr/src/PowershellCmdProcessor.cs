@@ -4,7 +4,6 @@ using System.Collections.ObjectModel;
 using System.Management.Automation;
 using System.Management.Automation.Runspaces;
 using System.Printing;
-using System.Printing.Interop;
 using System.Runtime.InteropServices;
 using System.IO;
 using System.Xml.Serialization;
@@ -581,7 +580,7 @@ namespace IXVEVO.Driver.Tools.PowershellCmdProcessor
                         // The feature map is read from FeatureList.json relative to the working
                         // directory, not the application folder. Source option names come from the
                         // cached file after the renames above.
-                        Dictionary<string, string> dictFeatureValues = ParseAndFillJson(".\\FeatureList.json", FileName);
+                        Dictionary<string, string> dictFeatureValues = ParseAndFillJson(Path.Combine(".", "FeatureList.json"), FileName);
                         MigrateFeaturesAndOptions(FilePathAfterPTChange, dictFeatureValues);
                         using (System.IO.FileStream ptFileStream = new System.IO.FileStream(FilePathAfterPTChange, System.IO.FileMode.Open))
                         {
@@ -625,7 +624,7 @@ namespace IXVEVO.Driver.Tools.PowershellCmdProcessor
                     }
                     if (File.Exists(FileName))
                     {
-                        Dictionary<string, string> dictFeatureValues = ParseAndFillJson(".\\FeatureList.json", FileName);
+                        Dictionary<string, string> dictFeatureValues = ParseAndFillJson(Path.Combine(".", "FeatureList.json"), FileName);
                         MigrateFeaturesAndOptions(FilePathAfterPTChange, dictFeatureValues);
                         using (System.IO.FileStream ptFileStream = new System.IO.FileStream(FilePathAfterPTChange, System.IO.FileMode.Open))
                         {

@@ -1,0 +1,9 @@
+namespace IXVEVO.UCDE.StatusMonitor.Interfaces
+{
+    /// <summary>
+    /// The argument that IJobStatusHandler.SetStatusSession takes for one printer.
+    /// </summary>
+    public interface IStatusArgument
+    {
+    }
+}
