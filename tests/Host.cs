@@ -59,3 +59,59 @@ namespace Tests
         }
     }
 }
+
+namespace Tests
+{
+    /// <summary>Runs PrintManagement's start in-process, as its command line does, and gives its exit code and output.</summary>
+    public static class Cli
+    {
+        public const string Driver = "IXVEVO Nextgen Universal Printing PCL6";
+
+        public static (int Code, string Output) Run(params string[] args)
+        {
+            TextWriter oldOut = Console.Out, oldError = Console.Error;
+            StringWriter output = new StringWriter();
+            Console.SetOut(output);
+            Console.SetError(output);
+            try
+            {
+                int code = IXVEVO.Driver.Tools.PrintManagement.Program.Main(args);
+                return (code, output.ToString());
+            }
+            finally
+            {
+                Console.SetOut(oldOut);
+                Console.SetError(oldError);
+            }
+        }
+
+        /// <summary>Starts the program as its own process and gives what it printed.</summary>
+        public static string Start(params string[] args)
+        {
+            var start = new System.Diagnostics.ProcessStartInfo("dotnet") { RedirectStandardOutput = true, RedirectStandardError = true };
+            start.ArgumentList.Add(Path.Combine(AppContext.BaseDirectory, "PrintManagement.dll"));
+            foreach (string arg in args)
+                start.ArgumentList.Add(arg);
+            using var process = System.Diagnostics.Process.Start(start);
+            var error = process.StandardError.ReadToEndAsync();
+            string output = process.StandardOutput.ReadToEnd() + error.Result;
+            process.WaitForExit();
+            return output;
+        }
+
+        /// <summary>A folder holding a driver INF of the given version (and a certificate); returns the INF's path.</summary>
+        public static string Inf(string version = "1.0.0.0", string driver = Driver)
+        {
+            string dir = Host.TempDir();
+            string inf = Path.Combine(dir, "drv.inf");
+            File.WriteAllText(inf, "[Version]\nSignature=\"$Windows NT$\"\nClass=Printer\nDriverVer=01/01/2026," + version + "\n\n"
+                + "[Manufacturer]\n%OEM% = IXVEVO,NTamd64\n\n[IXVEVO.NTamd64]\n\"" + driver + "\" = DRIVER\n\n"
+                + "[Strings]\nOEM = \"IXVEVO\"\nHP_Models = \"" + driver + "\"\n");
+            File.WriteAllText(Path.Combine(dir, "ixvevo.cer"), "certificate");
+            return inf;
+        }
+
+        public static Newtonsoft.Json.Linq.JObject Json(params string[] path) =>
+            Newtonsoft.Json.Linq.JObject.Parse(File.ReadAllText(Path.Combine(Host.Root, Path.Combine(path))));
+    }
+}

@@ -458,7 +458,7 @@ namespace IXVEVO.Driver.Tools.PrintManagementLib
                 {
                     InstallState = false;
                     Console.WriteLine("Specified file does not exist on the machine.");
-                    PowershellCmdProcessor.logger.Error("Specified file does not exist on the machine.");
+                    logger.Error("Specified file does not exist on the machine.");
                 }
             }
             return infDirectoryPath;
@@ -554,7 +554,7 @@ namespace IXVEVO.Driver.Tools.PrintManagementLib
                                         {
                                             if (PortAddressSwitch)
                                             { 
-                                                PowershellCmdProcessor.logger.Info(string.Format("installing for {0} with address {1}", Install.PortType, Install.PortAddress));
+                                                logger.Info(string.Format("installing for {0} with address {1}", Install.PortType, Install.PortAddress));
                                             }
                                             else
                                             {
@@ -566,7 +566,7 @@ namespace IXVEVO.Driver.Tools.PrintManagementLib
                                         {
                                             if (PortNameSwitch)
                                             {
-                                                PowershellCmdProcessor.logger.Info(string.Format("installing for {0} with port name {1}", Install.PortType, Install.PortName));
+                                                logger.Info(string.Format("installing for {0} with port name {1}", Install.PortType, Install.PortName));
                                             }
                                             else
                                             {
@@ -650,9 +650,9 @@ namespace IXVEVO.Driver.Tools.PrintManagementLib
                                 PreConfigState = true;
                             }
 
-                            else if (System.IO.File.Exists(System.IO.Directory.GetCurrentDirectory() + @"\hpgstp.cfg"))
+                            else if (System.IO.File.Exists(System.IO.Path.Combine(System.IO.Directory.GetCurrentDirectory(), "hpgstp.cfg")))
                             {
-                                Install.CFGFileName = System.IO.Directory.GetCurrentDirectory() + @"\hpgstp.cfg";
+                                Install.CFGFileName = System.IO.Path.Combine(System.IO.Directory.GetCurrentDirectory(), "hpgstp.cfg");
                                 PreConfigState = true;
                             }
                             // This runs after the earlier PDL check and overwrites both PDL flags.
@@ -727,7 +727,7 @@ namespace IXVEVO.Driver.Tools.PrintManagementLib
                     if (!((Bidi || PDLTypeSwitch || PreConfigState) && QueueNameSwitch))
                     {
                         Console.WriteLine("Please provide a valid option.");
-                        PowershellCmdProcessor.logger.Error("Please provide a valid option.");
+                        logger.Error("Please provide a valid option.");
                         return;
                     }
                 }

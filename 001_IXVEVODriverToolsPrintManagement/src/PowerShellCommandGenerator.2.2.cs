@@ -255,89 +255,117 @@ namespace IXVEVO.Driver.Tools.PrintManagementLib
             }
         }
 
+        // Method to enumerate all printer port names
         public ObservableCollection<string> GetPrinterPortNames()
         {
-            ObservableCollection<string> names = new ObservableCollection<string>();
+            // A failed Get-PrinterPort leaves the collection empty, with no error returned to the
+            // caller.
+            ObservableCollection<string> portNames = new ObservableCollection<string>();
 
             logger.Info("Getting all Existing printer ports");
 
-            Collection<PSObject> results;
-            string command = "Get-PrinterPort";
-
-            if (objPowershell.VExecute(command, false, out results))
+            Collection<PSObject> result;
+            string result_to_check = "Get-PrinterPort";
+            if (objPowershell.VExecute(result_to_check, false, out result))
             {
-                foreach (PSObject obj in results)
+                foreach (PSObject pk in result)
                 {
-                    foreach (PSPropertyInfo property in obj.Properties)
+                    foreach (PSPropertyInfo member in pk.Properties)
                     {
-                        if (string.Compare(property.Name, "Name") == 0)
-                        {
-                            names.Add(((object)property.Value).ToString());
-                        }
+                        // Only the property named exactly "Name" (case-sensitive) is collected,
+                        // giving one entry per port object.
+                        if (string.Compare(member.Name, "Name") == 0)
+                            portNames.Add(member.Value.ToString());
                     }
                 }
             }
-            return names;
-        }
-        [StructLayout(LayoutKind.Sequential)]
-        public class PRINTER_DEFAULTS
-        {
-            public string pDatatype;
-            public IntPtr pDevMode;
-            public int DesiredAccess;
+
+            return portNames;
         }
 
         internal static class StringCompressor
         {
-            /// <summary>
-            /// Compresses the string.
-            /// </summary>
-            /// <param name="text">The text.</param>
             public static string CompressString(string text)
             {
                 byte[] buffer = Encoding.UTF8.GetBytes(text);
-                var memoryStream = new MemoryStream();
-                using (var gZipStream = new GZipStream(memoryStream, CompressionMode.Compress, true))
+
+                MemoryStream ms = new MemoryStream();
+                // The stream is left open so the disposal of the GZip writer, which flushes the
+                // final compressed block and gzip trailer, can happen before the bytes are read
+                // back.
+                using (GZipStream zip = new GZipStream(ms, CompressionMode.Compress, true))
                 {
-                    gZipStream.Write(buffer, 0, buffer.Length);
+                    zip.Write(buffer, 0, buffer.Length);
                 }
 
-                memoryStream.Position = 0;
+                ms.Position = 0;
 
-                var compressedData = new byte[memoryStream.Length];
-                memoryStream.Read(compressedData, 0, compressedData.Length);
+                byte[] compressed = new byte[ms.Length];
+                ms.Read(compressed, 0, compressed.Length);
 
-                var gZipBuffer = new byte[compressedData.Length + 4];
-                Buffer.BlockCopy(compressedData, 0, gZipBuffer, 4, compressedData.Length);
-                Buffer.BlockCopy(BitConverter.GetBytes(buffer.Length), 0, gZipBuffer, 0, 4);
-                return Convert.ToBase64String(gZipBuffer);
+                // Output is a 4-byte length prefix followed by the gzip bytes, then Base64. The
+                // prefix is the uncompressed UTF-8 byte count, not the character count. For
+                // example, "abc" gives 3, stored in machine byte order (03 00 00 00 on
+                // little-endian Windows).
+                byte[] gzBuffer = new byte[compressed.Length + 4];
+                Buffer.BlockCopy(compressed, 0, gzBuffer, 4, compressed.Length);
+                Buffer.BlockCopy(BitConverter.GetBytes(buffer.Length), 0, gzBuffer, 0, 4);
+                return Convert.ToBase64String(gzBuffer);
             }
 
-            /// <summary>
-            /// Decompresses the string.
-            /// </summary>
-            /// <param name="compressedText">The compressed text.</param>
             public static string DecompressString(string compressedText)
             {
-                byte[] gZipBuffer = Convert.FromBase64String(compressedText);
-                using (var memoryStream = new MemoryStream())
+                byte[] gzBuffer = Convert.FromBase64String(compressedText);
+                using (MemoryStream ms = new MemoryStream())
                 {
-                    int dataLength = BitConverter.ToInt32(gZipBuffer, 0);
-                    memoryStream.Write(gZipBuffer, 4, gZipBuffer.Length - 4);
+                    // The prefix written by CompressString sizes the output buffer. Input shorter
+                    // than 4 bytes throws, and a negative prefix throws when the buffer is
+                    // allocated.
+                    int msgLength = BitConverter.ToInt32(gzBuffer, 0);
+                    ms.Write(gzBuffer, 4, gzBuffer.Length - 4);
 
-                    var buffer = new byte[dataLength];
+                    byte[] buffer = new byte[msgLength];
 
-                    memoryStream.Position = 0;
-                    using (var gZipStream = new GZipStream(memoryStream, CompressionMode.Decompress))
+                    ms.Position = 0;
+                    using (GZipStream zip = new GZipStream(ms, CompressionMode.Decompress))
                     {
-                        gZipStream.Read(buffer, 0, buffer.Length);
+                        int offset = 0;
+                        int read;
+                        // A single Read may return fewer bytes than asked, so the loop keeps
+                        // reading until the buffer is full or the stream ends. If the stream ends
+                        // early, the unfilled bytes stay zero and decode as trailing NUL
+                        // characters.
+                        while (offset < buffer.Length && (read = zip.Read(buffer, offset, buffer.Length - offset)) > 0)
+                            offset += read;
                     }
 
                     return Encoding.UTF8.GetString(buffer);
                 }
             }
         }
-        // Structure for PORT_DATA_1
+        /// <summary>
+        /// This is a class rather than a struct, so marshalling passes it by reference.
+        /// </summary>
+        [StructLayout(LayoutKind.Sequential)]
+        public class PRINTER_DEFAULTS
+        {
+            /// <summary>
+            /// The data type of the printer's associated spooler file.
+            /// </summary>
+            public string pDatatype;
+            /// <summary>
+            /// Pointer to a DEVMODE structure that specifies the default device settings for printer objects.
+            /// </summary>
+            public IntPtr pDevMode;
+            /// <summary>
+            /// access right
+            /// </summary>
+            public int DesiredAccess;
+        }
+        /// <summary>
+        /// Unicode marshalling makes each ByValTStr field SizeConst UTF-16 characters including the
+        /// terminator. A longer string is truncated to fit.
+        /// </summary>
         [StructLayout(LayoutKind.Sequential, CharSet = CharSet.Unicode)]
         public struct PORT_DATA_1
         {
@@ -351,34 +379,24 @@ namespace IXVEVO.Driver.Tools.PrintManagementLib
             public const int MAX_DEVICEDESCRIPTION_STR_LEN = 257;
 
             [MarshalAs(UnmanagedType.ByValTStr, SizeConst = MAX_PORTNAME_LEN)]
-            public string sztPortName;  // Port name
-
-            public int dwVersion;
-
-            public int dwProtocol;
-
-            public int cbSize;
-
-            public int dwReserved;
-
+            public string sztPortName;              // Name of the Port
+            public int dwVersion;             // 1 for now, handle multiple versions on port upds
+            public int dwProtocol;            // Raw (TCP/IP)/LPR
+            public int cbSize;                   // size of this structure : for lprintf.dll in Win9x
+            public int dwReserved;            // internal
             [MarshalAs(UnmanagedType.ByValTStr, SizeConst = MAX_NETWORKNAME2_LEN)]
-            public string sztHostAddress;  // Host NAME/IP Address
-
+            public string sztHostAddress;           // for TCP/IP - IP address, for LPR - host name/IP
             [MarshalAs(UnmanagedType.ByValTStr, SizeConst = MAX_SNMP_COMMUNITY_STR_LEN)]
-            public string sztSNMPCommunity;
-
-            public int dwDoubleSpool;
-
+            public string sztSNMPCommunity;         // SNMP Community string
+            public int dwDoubleSpool;         // double spool (reserved/unused)
             [MarshalAs(UnmanagedType.ByValTStr, SizeConst = MAX_QUEUENAME_LEN)]
-            public string sztQueue;
-
+            public string sztQueue;                 // for LPR - LPD queue name on the host
             [MarshalAs(UnmanagedType.ByValArray, SizeConst = 514)]
-            public byte[] Reserved;
-
-            public int dwPortNumber;
-            public int dwSNMPEnabled;
-            public int dwSNMPDevIndex;
-            public int dwPortMonitorMibIndex;
+            public byte[] Reserved;            // RPC internal use
+            public int dwPortNumber;          // port number for raw (*TCP) protocol
+            public int dwSNMPEnabled;         // TCP monitor has SNMP enabled
+            public int dwSNMPDevIndex;        // device index used by v1 DLLs on SNMP
+            public int dwPortMonitorMibIndex; // octet appended to port monitor MIB
         }
     }
 }

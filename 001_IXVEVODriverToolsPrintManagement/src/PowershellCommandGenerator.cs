@@ -45,6 +45,7 @@ namespace IXVEVO.Driver.Tools.PrintManagementLib
             // mode.
             int scaleOrresize = 0;
             Dictionary<string, string> DictScaleOrResizeDetails = new Dictionary<string, string>();
+            Dictionary<string, string> DictJobCmdsRemoval = new Dictionary<string, string>();
             // Set when a Fold option other than "FoldOff" is applied. Fold_Max Sheets Per Set is
             // written only while it is true, so Fold must come before it in the list.
             bool maxSheetPerSet = false;
@@ -449,6 +450,12 @@ namespace IXVEVO.Driver.Tools.PrintManagementLib
                                             AppliedFeatures.Add(feature.FeatureName);
                                             continue;
                                         }
+                                    }
+                                    else if (feature.FeatureName.StartsWith(InstallerConstants.JobCmdsRem))
+                                    {
+                                        DictJobCmdsRemoval[feature.FeatureName] = feature.CurrentOption;
+                                        AppliedFeatures.Add(feature.FeatureName);
+                                        continue;
                                     }
                                     else if (feature.FeatureName.Contains(@"Scale or Resize"))
                                     {
@@ -883,6 +890,11 @@ namespace IXVEVO.Driver.Tools.PrintManagementLib
                                 }
                             }
 
+                        }
+
+                        if (DictJobCmdsRemoval.Count != 0)
+                        {
+                            ApplyJobCommandsRemovalSettings(DictJobCmdsRemoval, docInCfg, PTFolderIncomingCfg, QueueName);
                         }
 
                         // Runs after every feature change has been saved to the ticket file in the

@@ -28,7 +28,7 @@ namespace IXVEVO.Driver.Tools.PrintManagementLib
                     XDocument doc1 = XDocument.Parse(outputxml);
                     // The definition file is expected beside the entry executable, so the path is
                     // built from the entry assembly rather than the working directory.
-                    string path = Assembly.GetEntryAssembly().GetName().CodeBase;
+                    string path = new Uri(Assembly.GetEntryAssembly().GetName().CodeBase).LocalPath;
                     string folderPath = Path.GetDirectoryName(path);
                     string xmlpath = Path.Combine(folderPath, "HPOneDriverV4.xml");
                     XDocument doc = (XDocument)XDocument.Load(xmlpath);

@@ -37,6 +37,9 @@ function PrinterKey([string]$Name) { "SYSTEM\CurrentControlSet\Control\Print\Pri
 
 function PrinterDir([string]$Name) { Join-Path (HostDir 'printers') $Name }
 
+# A port's file: its name escaped, as local port names are paths.
+function PortFile([string]$Name) { Join-Path (HostDir 'ports') ([Uri]::EscapeDataString($Name) + '.json') }
+
 function Get-Printer {
     param([Parameter(Position = 0)][string[]]$Name = '*')
     $found = @(Get-ChildItem -LiteralPath (HostDir 'printers') -Directory | ForEach-Object {
@@ -58,7 +61,7 @@ function Add-Printer {
     if (Test-Path -LiteralPath $dir) { Write-Error "The printer '$Name' already exists."; return }
     $driverFile = Join-Path (HostDir 'drivers') "$DriverName.json"
     if (-not (Test-Path -LiteralPath $driverFile)) { Write-Error "The specified driver '$DriverName' does not exist."; return }
-    if (-not (Test-Path -LiteralPath (Join-Path (HostDir 'ports') "$PortName.json"))) { Write-Error "The specified port '$PortName' does not exist."; return }
+    if (-not (Test-Path -LiteralPath (PortFile $PortName))) { Write-Error "The specified port '$PortName' does not exist."; return }
     New-Item -ItemType Directory -Path $dir | Out-Null
     WriteJson (Join-Path $dir 'printer.json') ([ordered]@{ Name = $Name; DriverName = $DriverName; PortName = $PortName; Shared = [bool]$Shared
             ShareName = $(if ($Shared) { if ($ShareName) { $ShareName } else { $Name } } else { '' }); Comment = $Comment; Location = $Location; PrintProcessor = $PrintProcessor })
@@ -123,7 +126,7 @@ function Get-PrinterPort {
 function Add-PrinterPort {
     param([Parameter(Mandatory, Position = 0)][string]$Name, [string]$PrinterHostAddress, [int]$PortNumber = 9100,
         [int]$SNMP = 0, [string]$SNMPCommunity, [string]$DeviceURL)
-    $file = Join-Path (HostDir 'ports') "$Name.json"
+    $file = PortFile $Name
     if (Test-Path -LiteralPath $file) { Write-Error "The specified port '$Name' already exists."; return }
     $description = if ($PrinterHostAddress) { 'Standard TCP/IP Port' } elseif ($DeviceURL) { 'WSD Port' } else { 'Local Port' }
     WriteJson $file ([ordered]@{ Name = $Name; Description = $description; PrinterHostAddress = $PrinterHostAddress; PortNumber = $PortNumber
@@ -133,9 +136,9 @@ function Add-PrinterPort {
     }
 }
 
-# The INF in the driver store that names this driver, or $null.
+# The INF staged last in the driver store that names this driver, or $null.
 function FindStagedInf([string]$DriverName) {
-    Get-ChildItem -LiteralPath (HostDir 'driverstore') -Filter 'oem*.inf' -File |
+    Get-ChildItem -LiteralPath (HostDir 'driverstore') -Filter 'oem*.inf' -File | Sort-Object LastWriteTimeUtc -Descending |
         Where-Object { (Get-Content -LiteralPath $_.FullName -Raw).Contains('"' + $DriverName + '"') } | Select-Object -First 1
 }
 
