@@ -31,6 +31,8 @@ namespace Tests
             foreach (string file in Directory.GetFiles(Root))
                 File.Delete(file);
             Environment.SetEnvironmentVariable("PSModulePath", Path.Combine(Repo, "stubs", "modules"));
+            IXVEVO.Driver.Tools.PowershellCmdProcessor.FeatureMapper.Presets = new System.Collections.Generic.List<string>() { "Eco-print (Two-sided Printing)", "Labels", "CardStockHeavy",
+                "Transparencies", "Booklet Printing", "General Everyday Printing", "Snapshot Photos", "GlossyPresentation", "Envelopes" };
         }
 
         /// <summary>A fresh temporary folder for a test's own input files.</summary>

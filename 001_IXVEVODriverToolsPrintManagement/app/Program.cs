@@ -25,9 +25,27 @@ namespace IXVEVO.Driver.Tools.PrintManagement
                 PowerShellCommandGenerator generator = new PowerShellCommandGenerator(options);
                 return options.Install.UpgradeSwitch ? generator.ProcessUpgrade() : generator.ProcessTheInstallation(true);
             }
+            if (options.Update != null)
+                return Update(options);
             if (options.Remove != null)
                 return new PowerShellCommandGenerator(options).ProcessUninstall();
             return options.Help ? InstallerConstants.errcodesucc : InstallerConstants.errcodefail;
+        }
+
+        /// <summary>update -n: --cfg, --bidi and --pdl on an existing queue.</summary>
+        private static int Update(Options options)
+        {
+            UpdateOptions update = options.Update;
+            if (!((options.Bidi || options.PDLTypeSwitch || options.PreConfigState) && options.QueueNameSwitch))
+                return InstallerConstants.errcodefail;
+            int result = InstallerConstants.errcodesucc;
+            if (options.PreConfigState && !new PowerShellCommandGenerator(options).ProcessPreConfig())
+                result = InstallerConstants.errcodefail;
+            if (options.Bidi)
+                new UpdateNow().updateConfiguration(update.QueueName);
+            if (options.PDLTypeSwitch)
+                new UpdateNow().updatePDL(update.QueueName, update.PDLType, options.PDLTypeForceSwitch);
+            return result;
         }
     }
 }
