@@ -31,6 +31,9 @@ namespace Tests
             foreach (string file in Directory.GetFiles(Root))
                 File.Delete(file);
             Environment.SetEnvironmentVariable("PSModulePath", Path.Combine(Repo, "stubs", "modules"));
+            IXVEVO.Driver.Tools.PowershellCmdProcessor.FeatureMapper.featureMap.Clear();
+            IXVEVO.Driver.Tools.PowershellCmdProcessor.FeatureMapper.optionMap.Clear();
+            IXVEVO.Driver.Tools.PrintQueueAttributes.UPDTOChallisMapper.ClearMap();
             IXVEVO.Driver.Tools.PowershellCmdProcessor.FeatureMapper.Presets = new System.Collections.Generic.List<string>() { "Eco-print (Two-sided Printing)", "Labels", "CardStockHeavy",
                 "Transparencies", "Booklet Printing", "General Everyday Printing", "Snapshot Photos", "GlossyPresentation", "Envelopes" };
         }
@@ -38,7 +41,7 @@ namespace Tests
         /// <summary>A fresh temporary folder for a test's own input files.</summary>
         public static string TempDir()
         {
-            string dir = Path.Combine(Path.GetTempPath(), "pmtest-" + Guid.NewGuid().ToString("N"));
+            string dir = Path.Combine(Path.GetTempPath(), "pmtest", Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(dir);
             return dir;
         }
@@ -69,9 +72,14 @@ namespace Tests
     {
         public const string Driver = "IXVEVO Nextgen Universal Printing PCL6";
 
-        public static (int Code, string Output) Run(params string[] args)
+        public static (int Code, string Output) Run(params string[] args) => Answer(null, args);
+
+        /// <summary>Runs the start with input typed at its prompts.</summary>
+        public static (int Code, string Output) Answer(string input, params string[] args)
         {
             TextWriter oldOut = Console.Out, oldError = Console.Error;
+            TextReader oldIn = Console.In;
+            Console.SetIn(new StringReader(input ?? ""));
             StringWriter output = new StringWriter();
             Console.SetOut(output);
             Console.SetError(output);
@@ -84,6 +92,7 @@ namespace Tests
             {
                 Console.SetOut(oldOut);
                 Console.SetError(oldError);
+                Console.SetIn(oldIn);
             }
         }
 

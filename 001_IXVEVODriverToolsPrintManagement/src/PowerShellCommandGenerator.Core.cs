@@ -264,7 +264,7 @@ namespace IXVEVO.Driver.Tools.PrintManagementLib
 
             if (optionsInfo.PortTypeSwitch && !CreateNewPort())
                 return InstallerConstants.errcodefail;
-            queueName = QueueNameGenerator(optionsInfo.QueueNameSwitch ? install.QueueName : driverName);
+            queueName = QueueNameGenerator(string.IsNullOrEmpty(install.QueueName) ? driverName : install.QueueName);
             if (queueName == null)
                 return InstallerConstants.errcodefail;
             commands.Add(CreatePrinterInstallationCommand());

@@ -25,18 +25,12 @@ namespace IXVEVO.Driver.Tools.PrintManagementLib
 
         /// <summary>
         /// Loads the install's or the update's cfg file for its queue (written to the queue's
-        /// registry key too) and applies it; false when the file cannot be read or the queue does not exist.
+        /// registry key too) and applies it; false when the file cannot be read.
         /// </summary>
         public bool ProcessPreConfig()
         {
             bool update = optionsInfo.Update != null;
             string queue = update ? optionsInfo.Update.QueueName : queueName;
-            if (!GetPrinterNames().Contains(queue, StringComparer.OrdinalIgnoreCase))
-            {
-                Console.WriteLine("Queue " + queue + " does not exist.");
-                logger.Error("Queue " + queue + " does not exist.", nameof(ProcessPreConfig));
-                return false;
-            }
             cfgSettings = new PreConfigurationSettings(update ? optionsInfo.Update.CFGFileName : optionsInfo.Install.CFGFileName, queue, true);
             if (!cfgSettings.SetFeatures())
                 return false;

@@ -123,7 +123,7 @@ namespace IXVEVO.Driver.Tools.PrintQueueAttributes
                         // This writes into the shared FindQAttributes.PrinterDict entry, not a
                         // copy. If that entry already holds an IPAddress key, Add throws, the
                         // catch runs and the method returns false.
-                        tempDict.Value.Add("IPAddress", IPAddress);
+                        tempDict.Value.Add("PortAddress", IPAddress);
                         foreach (var valueDict in tempDict.Value)
                         {
                             // Each attribute key becomes an element name. A key that is not a
