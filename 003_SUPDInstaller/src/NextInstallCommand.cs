@@ -58,7 +58,7 @@ namespace SUPDInstaller
         private void OnViewModelPropertyChanged(object sender, PropertyChangedEventArgs e)
         {
             // Every property change except RadioOptions re-queries CanExecute.
-            if(e.PropertyName != nameof(InstallationOptions.RadioOptions))
+            if(e.PropertyName != nameof(InstallationOptionsViewModel.RadioOptions))
             {
                 OnCanExecuteChanged();
                 logger.Info("OnViewModelPropertyChanged entered.");

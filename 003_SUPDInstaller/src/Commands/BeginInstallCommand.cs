@@ -49,7 +49,7 @@ namespace SUPDInstaller.Commands
             await Task.Run(() =>
             {           
                 PowershellHelperModel model = new PowershellHelperModel();                
-                QnameExists =model.GetQueueName(InstallationOptions.SelectedPrinterName, StatusCheck: true);
+                QnameExists =model.GetQueueName(InstallationOptions.SelectedPrinterName, DuplicateQname: true);
             });
             // A non-null result moves on to the summary. Null restores the editable controls and
             // shows the error.

@@ -1,4 +1,4 @@
-using HP.Jarvis.Logger;
+using IXVEVO.Driver.Tools.Logger;
 using SUPDInstaller.Models;
 using SUPDInstaller.Stores;
 using SUPDInstaller.ViewModels;

@@ -9,7 +9,7 @@ namespace SUPDInstaller.ViewModels
     /// </summary>
     public class USBInstallCompleteVM : ViewModelBase
     {
-        public ICommand FinishCommand;
+        public ICommand FinishCommand { get; }
         public USBInstallCompleteVM(NavigationStore navigationStore)
         {
             logger.Info("USBInstallCompleteVM entered.");

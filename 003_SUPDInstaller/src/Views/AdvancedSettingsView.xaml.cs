@@ -1,5 +1,4 @@
 using SUPDInstaller.Models;
-using SUPDInstaller.Utility;
 using System;
 using System.Windows;
 using System.Windows.Controls;

@@ -1,0 +1,18 @@
+using System.Globalization;
+using System.Windows;
+using System.Windows.Controls;
+
+namespace SUPDInstaller.Views
+{
+    public partial class SummaryView : UserControl
+    {
+        public SummaryView()
+        {
+            if (CultureInfo.CurrentCulture.TextInfo.IsRightToLeft)
+            {
+                this.FlowDirection = FlowDirection.RightToLeft;
+            }
+            InitializeComponent();
+        }
+    }
+}
