@@ -54,7 +54,8 @@ namespace Tests
             foreach (string queue in new[] { "M1", "M2", "M3" })
                 Assert.Equal(chosen.Contains(queue) ? Cli.Driver : queue == "M3" ? Ps : Pcl, Driver(queue));
             Assert.Equal(Ps, Driver("M4"));
-            Assert.Equal(chosen != "M1,M3", File.Exists(Path.Combine(Host.Root, "drivers", Pcl + ".json")) == false);
+            Assert.Equal(chosen.Contains("M2"), !File.Exists(Path.Combine(Host.Root, "drivers", Pcl + ".json")));
+            Assert.True(File.Exists(Path.Combine(Host.Root, "drivers", Ps + ".json")));
 
             var m1 = Cli.Json("printers", "M1", "printer.json");
             Assert.Equal("m1.prn", (string)m1["PortName"]);
