@@ -3,10 +3,8 @@ using IXVEVO.Driver.Tools.PrintManagementLib;
 using IXVEVO.Driver.Tools.PrintQueueAttributes;
 using System;
 using System.Collections.Generic;
-using System.Collections.ObjectModel;
 using System.IO;
 using System.Linq;
-using System.Management.Automation;
 
 namespace IXVEVO.Driver.Tools.PrintManagement
 {
@@ -50,6 +48,15 @@ namespace IXVEVO.Driver.Tools.PrintManagement
             return result;
         }
 
+        /// <summary>Fills FindQAttributes.PrinterDict with the queues on the older drivers; false, with a message, when there are none.</summary>
+        private static bool FindQueuesToMigrate()
+        {
+            if (new FindQAttributes(null).FindQAttributesForHP() == InstallerConstants.errcodesucc)
+                return true;
+            Console.WriteLine("No print queue to migrate was found.");
+            return false;
+        }
+
         /// <summary>migrate: -m migrates the queues found, --export writes them out, --import installs what was exported.</summary>
         private static int Migrate(Options options)
         {
@@ -59,11 +66,8 @@ namespace IXVEVO.Driver.Tools.PrintManagement
                 FindQAttributes.PrinterDict = new XMLHelper().FindQAttributesFromXML();
                 return FindQAttributes.PrinterDict == null ? InstallerConstants.errcodefail : helper.InitializeImportInstall();
             }
-            if (new FindQAttributes(null).FindQAttributesForHP() != InstallerConstants.errcodesucc)
-            {
-                Console.WriteLine("No print queue to migrate was found.");
+            if (!FindQueuesToMigrate())
                 return InstallerConstants.errcodefail;
-            }
             if (options.Migrate.ExportSwitch)
                 return helper.InitializeExport() == InstallerConstants.errcodesucc && new XMLHelper().WriteQAttributesToXML()
                     ? InstallerConstants.errcodesucc : InstallerConstants.errcodefail;
@@ -89,11 +93,8 @@ namespace IXVEVO.Driver.Tools.PrintManagement
             if (options.MigrateCsv)
             {
                 List<string> queues = rows.Skip(1).Select(row => row[0]).ToList();
-                if (new FindQAttributes(null).FindQAttributesForHP() != InstallerConstants.errcodesucc)
-                {
-                    Console.WriteLine("No print queue to migrate was found.");
+                if (!FindQueuesToMigrate())
                     return InstallerConstants.errcodefail;
-                }
                 foreach (string queue in FindQAttributes.PrinterDict.Keys.Where(queue => !queues.Contains(queue)).ToList())
                     FindQAttributes.PrinterDict.Remove(queue);
                 FindQAttributes.DriverList = FindQAttributes.PrinterDict.Values.Select(queue => queue["DriverName"]).Distinct().ToList();
@@ -125,14 +126,14 @@ namespace IXVEVO.Driver.Tools.PrintManagement
             UpdateOptions update = options.Update;
             if (!((options.Bidi || options.PDLTypeSwitch || options.PreConfigState) && options.QueueNameSwitch))
                 return InstallerConstants.errcodefail;
-            new PowerShellExecutor().VExecute(InstallerConstants.PSE_GetPrinter, false, out Collection<PSObject> printers);
-            if (!(printers ?? new Collection<PSObject>()).Any(p => update.QueueName.Equals(p.Properties[InstallerConstants.PSE_NAME]?.Value?.ToString(), StringComparison.OrdinalIgnoreCase)))
+            PowerShellCommandGenerator generator = new PowerShellCommandGenerator(options);
+            if (!generator.GetPrinterNames().Contains(update.QueueName, StringComparer.OrdinalIgnoreCase))
             {
                 Console.WriteLine("Queue " + update.QueueName + " does not exist.");
                 return InstallerConstants.errcodefail;
             }
             int result = InstallerConstants.errcodesucc;
-            if (options.PreConfigState && !new PowerShellCommandGenerator(options).ProcessPreConfig())
+            if (options.PreConfigState && !generator.ProcessPreConfig())
                 result = InstallerConstants.errcodefail;
             if (options.Bidi)
                 new UpdateNow().updateConfiguration(update.QueueName);

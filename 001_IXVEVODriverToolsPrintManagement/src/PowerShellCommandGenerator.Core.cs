@@ -121,7 +121,7 @@ namespace IXVEVO.Driver.Tools.PrintManagementLib
 
         private bool Execute(string command)
         {
-            return objPowershell.VExecute(command, false, out Collection<PSObject> result);
+            return Execute(command, out Collection<PSObject> result);
         }
 
         /// <summary>Copies the INF package into the driver store.</summary>
@@ -157,7 +157,8 @@ namespace IXVEVO.Driver.Tools.PrintManagementLib
             return candidate;
         }
 
-        private List<string> GetPrinterNames()
+        /// <summary>The names of the host's print queues.</summary>
+        public List<string> GetPrinterNames()
         {
             Execute(InstallerConstants.PSE_GetPrinter, out Collection<PSObject> printers);
             return (printers ?? new Collection<PSObject>()).Select(p => p.Properties[InstallerConstants.PSE_NAME]?.Value?.ToString()).ToList();
