@@ -1,4 +1,5 @@
 using System.IO;
+using System.Linq;
 using Xunit;
 
 namespace Tests
@@ -11,6 +12,32 @@ namespace Tests
             Assert.Contains("install --help", Cli.Start("help"));
             Assert.Contains("install -f <INF File Path>", Cli.Start("install", "--help"));
             Assert.Contains("remove -d <Driver Name> --infremove", Cli.Start("remove", "--help"));
+        }
+
+        [Fact]
+        public void AHelpRequestForAVerbRunsNothing()
+        {
+            Host.Reset();
+            const string old = "IXVEVO Universal Printing PCL 6";
+            string inf = Cli.Inf(driver: old);
+            Assert.Equal(0, Cli.Run("install", "-f", inf, "-t", "Local", "-p", "h.prn", "-n", "H1").Code);
+            Directory.SetCurrentDirectory(Path.GetDirectoryName(Cli.Inf()));
+            string before = string.Join("\n", Directory.GetFiles(Host.Root, "*", SearchOption.AllDirectories).Select(File.ReadAllText));
+            Assert.Equal(0, Cli.Answer("All\n", "migrate", "--help").Code);
+            Assert.Equal(0, Cli.Run("remove", "--help").Code);
+            Assert.Equal(before, string.Join("\n", Directory.GetFiles(Host.Root, "*", SearchOption.AllDirectories).Select(File.ReadAllText)));
+        }
+
+        [Fact]
+        public void InstallWithoutAnInfPathTakesTheWorkingFoldersInfAndItsSwitches()
+        {
+            Host.Reset();
+            string inf = Cli.Inf();
+            Assert.Equal(0, Cli.Run("install", "-f", inf, "-t", "Local", "-p", "w.prn", "-n", "W1").Code);
+            Directory.SetCurrentDirectory(Path.GetDirectoryName(inf));
+            Assert.Equal(0, Cli.Run("install", "--port", "w.prn", "--share", "S", "-n", "W2", "--nd").Code);
+            Assert.Equal("S", (string)Cli.Json("printers", "W2", "printer.json")["ShareName"]);
+            Assert.Equal("W1", File.ReadAllText(Path.Combine(Host.Root, "default-printer")));
         }
 
         [Fact]

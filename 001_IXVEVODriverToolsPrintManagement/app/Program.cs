@@ -23,6 +23,8 @@ namespace IXVEVO.Driver.Tools.PrintManagement
         /// <summary>Runs one parsed command line; 0 on success, 100 on failure.</summary>
         public static int Run(Options options)
         {
+            if (options.Help)
+                return InstallerConstants.errcodesucc;
             if (options.Install != null)
             {
                 if (!options.InstallState)
@@ -38,7 +40,7 @@ namespace IXVEVO.Driver.Tools.PrintManagement
                 return Failed(Migrate(options), "Migration failed; see the log for details.");
             if (options.FetchFromCsv != null)
                 return Csv(options);
-            return options.Help ? InstallerConstants.errcodesucc : InstallerConstants.errcodefail;
+            return InstallerConstants.errcodefail;
         }
 
         private static int Failed(int result, string message)

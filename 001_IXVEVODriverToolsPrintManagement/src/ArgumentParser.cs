@@ -491,11 +491,10 @@ namespace IXVEVO.Driver.Tools.PrintManagementLib
                     // below. Callers should treat it as the overall success flag for install.
                     Install = (InstallationOptions)(invokedVerbInstance);
                     InstallState = true;
-                    // INFPath is replaced by its directory, not the file path. A missing or blank
-                    // -f value becomes null. In that case every other install flag below is
-                    // skipped, including quiet mode and skipcert, even though InstallState stays
-                    // true for a blank -f.
-                    Install.INFPath = ResolveInfFilepath(Install.INFPath);
+                    // INFPath is replaced by its directory, not the file path. Without -f the
+                    // working folder stands for it. A -f naming a missing file becomes null, and
+                    // InstallState is then false.
+                    Install.INFPath = string.IsNullOrWhiteSpace(Install.INFPath) ? System.IO.Directory.GetCurrentDirectory() : ResolveInfFilepath(Install.INFPath);
                     if (!string.IsNullOrEmpty(Install.INFPath))
                     {
                         InfSwitch = true;
