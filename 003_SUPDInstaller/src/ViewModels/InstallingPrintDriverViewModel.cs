@@ -24,11 +24,11 @@ namespace SUPDInstaller.ViewModels
         /// <summary>The install command line for the choices made: INF, port, queue, driver, share, comment, location, PDL and cfg.</summary>
         private static Options BuildOptions()
         {
-            List<string> args = new List<string>() { "install", "-f", InstallationOptions.InfPath, "-d", InstallationOptions.SelectedDriverName };
+            List<string> args = new List<string>() { "install", "-f", InstallationOptions.InfPath, "-d", InstallationOptions.SelectedDriverName, "-n", InstallationOptions.SelectedPrinterName };
             if (InstallationOptions.SelectedInstalltype == InstallationOptions.InstallType.NewPort && InstallationOptions.SelectedPortType == InstallationOptions.PortTypes.WSD)
                 args.AddRange(new[] { "-t", InstallationOptions.WSD, "-a", InstallationOptions.Address });
             else
-                args.AddRange(new[] { "-p", InstallationOptions.PortName, "-n", InstallationOptions.SelectedPrinterName });
+                args.AddRange(new[] { "-p", InstallationOptions.PortName });
             foreach (var (option, value) in new[] { ("--share", InstallationOptions.Sharename), ("-c", InstallationOptions.Comment),
                 ("-l", InstallationOptions.Location), ("--pdl", InstallationOptions.PDLType), ("--cfg", InstallationOptions.cfgpath) })
             {
