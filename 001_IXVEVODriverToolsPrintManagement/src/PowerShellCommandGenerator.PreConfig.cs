@@ -97,11 +97,17 @@ namespace IXVEVO.Driver.Tools.PrintManagementLib
             return PTFolder + InstallerConstants.DefaultPT + QueueName + ".xml";
         }
 
+        /// <summary>The ticket's ParameterInit that holds the compressed job-extension ticket; null when it has none.</summary>
+        private static XElement JobExtPTNode(XDocument ticket)
+        {
+            return ticket.Root.Elements(psf + InstallerConstants.PARAMETERINIT)
+                .FirstOrDefault(p => (string)p.Attribute(InstallerConstants.NAME) == InstallerConstants.JOBEXTPT);
+        }
+
         /// <summary>The ticket's job-extension ticket, decompressed; null when it has none.</summary>
         private static XElement ReadJobExtPT(XDocument ticket)
         {
-            XElement jobExt = ticket.Root.Elements(psf + InstallerConstants.PARAMETERINIT)
-                .FirstOrDefault(p => (string)p.Attribute(InstallerConstants.NAME) == InstallerConstants.JOBEXTPT);
+            XElement jobExt = JobExtPTNode(ticket);
             return jobExt == null ? null : XElement.Parse(StringCompressor.DecompressString(jobExt.Value));
         }
 
@@ -109,8 +115,7 @@ namespace IXVEVO.Driver.Tools.PrintManagementLib
         private static void SaveJobExtPT(XDocument ticket, XElement jobExt, string path)
         {
             string compressed = StringCompressor.CompressString(jobExt.ToString());
-            XElement node = ticket.Root.Elements(psf + InstallerConstants.PARAMETERINIT)
-                .FirstOrDefault(p => (string)p.Attribute(InstallerConstants.NAME) == InstallerConstants.JOBEXTPT);
+            XElement node = JobExtPTNode(ticket);
             if (node == null)
                 ticket.Root.Add(NewParameterInit(InstallerConstants.JOBEXTPT, InstallerConstants.XSD_STRING, compressed));
             else

@@ -40,18 +40,24 @@ function PrinterDir([string]$Name) { Join-Path (HostDir 'printers') $Name }
 # A port's file: its name escaped, as local port names are paths.
 function PortFile([string]$Name) { Join-Path (HostDir 'ports') ([Uri]::EscapeDataString($Name) + '.json') }
 
-function Get-Printer {
-    param([Parameter(Position = 0)][string[]]$Name = '*')
-    $found = @(Get-ChildItem -LiteralPath (HostDir 'printers') -Directory | ForEach-Object {
-            $file = Join-Path $_.FullName 'printer.json'
-            if (Test-Path -LiteralPath $file) { ReadJson $file }
-        } | Where-Object { $p = $_; @($Name | Where-Object { $p.Name -like $_ }).Count -gt 0 })
+# The items whose Name matches one of the patterns; a plain name that matches none is an error.
+function SelectByName($Items, [string[]]$Name, [string]$Missing) {
+    $found = @($Items | Where-Object { $p = $_; @($Name | Where-Object { $p.Name -like $_ }).Count -gt 0 })
     foreach ($n in $Name) {
         if (-not [Management.Automation.WildcardPattern]::ContainsWildcardCharacters($n) -and -not ($found | Where-Object Name -eq $n)) {
-            Write-Error "No printer with name '$n' was found."
+            Write-Error ($Missing -f $n)
         }
     }
     $found
+}
+
+function Get-Printer {
+    param([Parameter(Position = 0)][string[]]$Name = '*')
+    $all = @(Get-ChildItem -LiteralPath (HostDir 'printers') -Directory | ForEach-Object {
+            $file = Join-Path $_.FullName 'printer.json'
+            if (Test-Path -LiteralPath $file) { ReadJson $file }
+        })
+    SelectByName $all $Name "No printer with name '{0}' was found."
 }
 
 function Add-Printer {
@@ -113,14 +119,7 @@ function Rename-Printer {
 
 function Get-PrinterPort {
     param([Parameter(Position = 0)][string[]]$Name = '*')
-    $found = @(Get-ChildItem -LiteralPath (HostDir 'ports') -Filter '*.json' | ForEach-Object { ReadJson $_.FullName } |
-        Where-Object { $p = $_; @($Name | Where-Object { $p.Name -like $_ }).Count -gt 0 })
-    foreach ($n in $Name) {
-        if (-not [Management.Automation.WildcardPattern]::ContainsWildcardCharacters($n) -and -not ($found | Where-Object Name -eq $n)) {
-            Write-Error "The specified port '$n' was not found."
-        }
-    }
-    $found
+    SelectByName @(Get-ChildItem -LiteralPath (HostDir 'ports') -Filter '*.json' | ForEach-Object { ReadJson $_.FullName }) $Name "The specified port '{0}' was not found."
 }
 
 function Add-PrinterPort {
