@@ -89,6 +89,10 @@ namespace Tests
             Assert.Equal("127.0.0.1", (string)Cli.Json("ports", "127.0.0.1.json")["PrinterHostAddress"]);
             Assert.Equal("SM1", (string)Cli.Json("printers", "M1", "printer.json")["ShareName"]);
             Assert.False(Directory.Exists(Path.Combine(Host.Root, "printers", "M3")));
+
+            Host.Reset();
+            File.WriteAllText(bin + @"\QueueAttrib.xml", File.ReadAllText(bin + @"\QueueAttrib.xml").Replace("<PortName>m1.prn</PortName>", ""));
+            Assert.Contains("Migration failed", Cli.Run("migrate", "--import", "-f", Cli.Inf()).Output);
         }
 
         [Fact]
@@ -110,10 +114,10 @@ namespace Tests
             File.WriteAllText("rows.csv", "-f,-t,-p,-n,--nd\n" + inf + ",Local,c1.prn,C1,true\n" + inf + ",Local,c2.prn,C2,\n");
             Assert.Equal(0, Cli.Run("csv", "-i", "rows.csv").Code);
             Assert.Equal("C2", File.ReadAllText(Path.Combine(Host.Root, "default-printer")));
-            File.WriteAllText("upd.csv", "-n,--pdl,--forcepdl\nC1,PS,true\nC2,PCL3,\n");
+            File.WriteAllText("upd.csv", "-n,--pdl,--forcepdl\nC1,PS,true\nC2,PCL6,\n");
             Assert.Equal(0, Cli.Run("csv", "-u", "upd.csv").Code);
             Assert.Equal("Product_PS", (string)Cli.Json("printers", "C1", "properties.json")["UserDefinedPDL"]);
-            Assert.Equal("Product_PCL3", (string)Cli.Json("printers", "C2", "properties.json")["UserDefinedPDL"]);
+            Assert.Equal("Product_PCL6", (string)Cli.Json("printers", "C2", "properties.json")["UserDefinedPDL"]);
 
             File.Copy(inf, Path.Combine(work, "new.inf"));
             File.WriteAllText("names.csv", "QueueName\nM2\n");

@@ -54,7 +54,7 @@ namespace Tests
             string cfg = Cfg(F("Duplex", "Two Sided Long Edge", "", " lock=\"TRUE\"") + F("ColorMode", "High Quality CMYK Grayscale") + F("PaperSize", "ISOA4")
                 + F("CopyCount", "3") + F("NUpChoice", "TwoUp", F("NUpPageOrderChoice", "DownThenRight") + F("NUpBordersChoice", "PrintBorders"))
                 + F("Watermarks", "Top Secret", F("WMColor", "Red") + F("WMFormat", "None") + F("Message", "Top Secret"))
-                + F("Device Margin", "50") + F("Custom Paper Size", "Custom", F("Maximum Sheet size(Width)", "11.69") + F("Maximum Sheet size(Length)", "17")
+                + F("PageWatermarkPlacementOffsetWidth", "2") + F("Device Margin", "50") + F("Custom Paper Size", "Custom", F("Maximum Sheet size(Width)", "11.69") + F("Maximum Sheet size(Length)", "17")
                 + F("Minimum Sheet size(Width)", "3") + F("Minimum Sheet size(Length)", "5")) + F("Stapling", "StapleTopLeft"),
                 F("DuplexUnit", "Installed"));
             Assert.Contains("Successfully applied preconfigured Printing settings.", Install("P1", cfg));
@@ -76,12 +76,18 @@ namespace Tests
             Assert.Equal("custom_max_11.69x17in", (string)properties["Custom_MaximumSheetSize"]);
             Assert.Equal("custom_min_3x5in", (string)properties["Custom_MinimumSheetSize"]);
             Assert.Contains("displayname=\"Top Secret\"", (string)properties["CustomWatermarks"]);
+            Assert.Contains("<ns0000:PageWatermarkPlacementOffsetWidth>2<", (string)properties["CustomWatermarks"]);
             Assert.Equal("{\"Policy\":[{\"policyid\":\"psk:JobDuplexAllDocumentsContiguously\",\"lock\":\"true\"}]}", (string)properties["DCU_policy"]);
 
             Assert.Equal("Installed", Registry.LocalMachine.OpenSubKey(QueueKey + @"P1\DMCDriverData\Physical").GetValue("DuplexUnit"));
             Assert.Equal(new[] { "Duplex" }, Registry.LocalMachine.OpenSubKey(QueueKey + @"P1\DMCLockData\Printing").GetValueNames());
             Assert.Equal(1, Registry.LocalMachine.OpenSubKey(QueueKey + @"P1\ConfigurationData\printing").GetValue("Duplex_Locked"));
             Assert.Contains("Unsupported Feature - Stapling", File.ReadAllText(logger.LogFile));
+
+            // N-up without its page-order and border choices, and a message with no watermark format.
+            Install("P2", Cfg(F("NUpChoice", "TwoUp") + F("Watermarks", "Top Secret", F("Message", "Top Secret")) + F("PaperSize", "ISOA4")));
+            Assert.Equal("psk:ISOA4", Option(Ticket("P2"), "psk:PageMediaSize"));
+            Assert.Contains("<psk:PageWatermarkTextText>Top Secret<", (string)Cli.Json("printers", "P2", "properties.json")["CustomWatermarks"]);
         }
 
         [Theory]
@@ -151,6 +157,8 @@ namespace Tests
             Directory.CreateDirectory(Path.Combine(Host.Root, "devices"));
             File.WriteAllText(Path.Combine(Host.Root, "devices", "U1.xml"), "<A><Schema name=\"\\Printer.Configuration.DuplexUnit:Installed\"><BIDI_BOOL>false</BIDI_BOOL></Schema></A>");
             Assert.Contains("Printer Configuration updated", Cli.Run("update", "-n", "U1", "--bidi").Output);
+            Assert.Contains("CID has a mismatch", Cli.Run("update", "-n", "U1", "--pdl", "PCL3").Output);
+            Assert.NotEqual("Product_PCL3", (string)Cli.Json("printers", "U1", "properties.json")["UserDefinedPDL"]);
             Assert.Equal(0, Cli.Run("update", "-n", "U1", "--pdl", "PCL6", "--forcepdl").Code);
             properties = Cli.Json("printers", "U1", "properties.json");
             Assert.Equal("NotInstalled", (string)properties["Config:CONFIG_DuplexMode"]);

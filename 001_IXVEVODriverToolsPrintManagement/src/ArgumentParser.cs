@@ -624,11 +624,9 @@ namespace IXVEVO.Driver.Tools.PrintManagementLib
 
                             if (!string.IsNullOrEmpty(Install.SNMPPortNo))
                             {
-                                // Convert.ToInt32 throws FormatException on non-numeric text and
-                                // OverflowException above int.MaxValue. Neither is caught here, so
-                                // a bad --portnum aborts parsing. Zero or a negative number is
-                                // parsed but leaves SNMPPortNo false.
-                                if (Convert.ToInt32(Install.SNMPPortNo) > 0)
+                                // Non-numeric text, a number above int.MaxValue, zero or a
+                                // negative number leaves SNMPPortNo false.
+                                if (int.TryParse(Install.SNMPPortNo, out int portNo) && portNo > 0)
                                 {
                                     SNMPPortNo = true;
                                 }

@@ -107,7 +107,7 @@ namespace IXVEVO.Driver.Tools.PrintManagementLib
                         existingParamInitNode.Remove();
 
                     XElement lastParamInitNode = (from item in defaultPT.Root.Descendants(pskNS + "ParameterInit")
-                                                  select item).Last();
+                                                  select item).LastOrDefault();
 
                     XElement paramInit = new XElement(pskNS + "ParameterInit",
                         new XAttribute("name", "ns0000:JobAcctRangeCommandValue"));
@@ -116,7 +116,10 @@ namespace IXVEVO.Driver.Tools.PrintManagementLib
                     valueElement.SetValue(removeCommandsValue);
                     paramInit.Add(valueElement);
 
-                    lastParamInitNode.AddAfterSelf(paramInit);
+                    if (lastParamInitNode != null)
+                        lastParamInitNode.AddAfterSelf(paramInit);
+                    else
+                        defaultPT.Root.Add(paramInit);
 
                     defaultPT.Save(incomingPTPath);
                     logger.Info($"Successfully applied Job Commands Removal settings (RemoveSpecificCommands: {removeCommandsValue})");
@@ -188,19 +191,6 @@ namespace IXVEVO.Driver.Tools.PrintManagementLib
                     }
                 }
 
-                string queueCommand = CreateSetPropertyCommand(queuename, "UserDefinedPDL", "Product_" + pdl);
-
-                if (objPowershell.VExecute(queueCommand, false, out _))
-                {
-                    Console.WriteLine("Successfully applied " + pdl + " setting");
-                    logger.Info("Successfully applied " + pdl + " setting");
-                }
-                else
-                {
-                    Console.WriteLine("Failed to apply " + pdl + " setting");
-                    logger.Error("Failed to apply " + pdl + " setting");
-                }
-
                 if (!force)
                 {
                     Collection<PSObject> results;
@@ -226,6 +216,19 @@ namespace IXVEVO.Driver.Tools.PrintManagementLib
                             return;
                         }
                     }
+                }
+
+                string queueCommand = CreateSetPropertyCommand(queuename, "UserDefinedPDL", "Product_" + pdl);
+
+                if (objPowershell.VExecute(queueCommand, false, out _))
+                {
+                    Console.WriteLine("Successfully applied " + pdl + " setting");
+                    logger.Info("Successfully applied " + pdl + " setting");
+                }
+                else
+                {
+                    Console.WriteLine("Failed to apply " + pdl + " setting");
+                    logger.Error("Failed to apply " + pdl + " setting");
                 }
             }
             else

@@ -21,7 +21,7 @@ namespace IXVEVO.Driver.Tools.PrintManagementLib
         /// <summary>
         /// Reads the queue's CustomWatermarks XML, adds or updates one watermark from the printing
         /// features, writes the XML back and returns it. Returns null when the property is empty or
-        /// unreadable, or when the Watermarks feature is "[none]" or missing.
+        /// unreadable, when the Watermarks feature is "[none]" or missing, or when the write fails.
         /// </summary>
         private XDocument HandleWaterMarkConfig(XElement PCFeatureNode, List<Feature> printingFeatures, List<XElement> ParamInitNodes, string QueueName)
         {
@@ -313,21 +313,20 @@ namespace IXVEVO.Driver.Tools.PrintManagementLib
                         break;
                     case "PageWatermarkPlacementOffsetWidth":
                         createConditionalXElement_Integer("ns0000:PageWatermarkPlacementOffsetWidth", int.Parse(f.CurrentOption));
-                        additionalElementList.Add(new XElement(pskNamespace + "PageWatermarkPlacementOffsetWidth".Split(':').Last(), f.CurrentOption));
+                        additionalElementList.Add(new XElement(ns0000Namespace + "PageWatermarkPlacementOffsetWidth".Split(':').Last(), f.CurrentOption));
                         break;
                     case "PageWatermarkPlacementOffsetHeight":
                         createConditionalXElement_Integer("ns0000:PageWatermarkPlacementOffsetHeight", int.Parse(f.CurrentOption));
-                        additionalElementList.Add(new XElement(pskNamespace + "PageWatermarkPlacementOffsetHeight".Split(':').Last(), f.CurrentOption));
+                        additionalElementList.Add(new XElement(ns0000Namespace + "PageWatermarkPlacementOffsetHeight".Split(':').Last(), f.CurrentOption));
                         break;
                     case "PageWatermarkTextRightToLeft":
                         createConditionalXElement_Integer("ns0000:PageWatermarkTextRightToLeft", int.Parse(f.CurrentOption));
-                        additionalElementList.Add(new XElement(pskNamespace + "PageWatermarkTextRightToLeft".Split(':').Last(), f.CurrentOption));
+                        additionalElementList.Add(new XElement(ns0000Namespace + "PageWatermarkTextRightToLeft".Split(':').Last(), f.CurrentOption));
                         break;
                     case "Watermarks_Message":
-                        // The message text is used only when the format is "None", so the two
-                        // never both set PageWatermarkTextText. This lookup throws if no WMFormat
-                        // feature exists.
-                        if (printingFeatures.Find(x => x.FeatureName.Contains("Watermarks_WMFormat")).CurrentOption == "None")
+                        // The message text is used only when the format is "None" or absent, so
+                        // the two never both set PageWatermarkTextText.
+                        if ((printingFeatures.Find(x => x.FeatureName.Contains("Watermarks_WMFormat"))?.CurrentOption ?? "None") == "None")
                         {
                             createConditionalXElement("psk:PageWatermarkTextText", f.CurrentOption);
                             additionalElementList.Add(new XElement(pskNamespace + "PageWatermarkTextText".Split(':').Last(), f.CurrentOption));
@@ -429,10 +428,8 @@ namespace IXVEVO.Driver.Tools.PrintManagementLib
                     lastWatermark.AddAfterSelf(newWatermark);
                 }
                 string setWatermarkPropertyCommand = CreateSetPropertyCommand(QueueName, "CustomWatermarks", unifiedXml.ToString());
-                // The result of the write is not checked. The updated XML is returned even if
-                // setting the property failed.
-                objPowershell.VExecute(setWatermarkPropertyCommand, false, out cmdOutput);
-                return unifiedXml;
+                // The updated XML is returned only when the property was written.
+                return objPowershell.VExecute(setWatermarkPropertyCommand, false, out cmdOutput) ? unifiedXml : null;
             }
             return null;
         }

@@ -201,19 +201,19 @@ namespace IXVEVO.Driver.Tools.PrintManagementLib
                                             XElement nUpPresentationDirection = nUpFeature.Descendants(ns + "Feature").Where(item => item.Attribute("name").Value == "psk:PresentationDirection").First();
                                             XElement nUpOption = nUpPresentationDirection.Descendants(ns + "Option").First();
                                             nUpOption.Remove();
-                                            // XAttribute rejects a null value, so the page-order
-                                            // option must map through optionMap. The old Option is
-                                            // removed and a new one appended rather than renamed.
-                                            XElement nUpPresentationDirectionNew = new XElement(ns + "Option", new XAttribute("name", s_3WToggle));
+                                            // A page-order option that does not map through
+                                            // optionMap keeps the ticket's current one. The old
+                                            // Option is removed and a new one appended rather than
+                                            // renamed.
+                                            XElement nUpPresentationDirectionNew = new XElement(ns + "Option", new XAttribute("name", s_3WToggle ??= (string)nUpOption.Attribute("name")));
                                             nUpPresentationDirection.Add(nUpPresentationDirectionNew);
 
                                             XElement nUpBorder = nUpFeature.Descendants(ns + "Feature").Where(item => item.Attribute("name").Value == "ns0000:NUpBorders").First();
                                             XElement nUpBorderOption = nUpBorder.Descendants(ns + "Option").First();
                                             nUpBorderOption.Remove();
-                                            // The same holds for the border option, whose mapped
-                                            // value also decides below whether a border width is
-                                            // added.
-                                            XElement nUpNUpBordersChoiceNew = new XElement(ns + "Option", new XAttribute("name", CombinedDuplexTypes));
+                                            // The same holds for the border option, whose value
+                                            // also decides below whether a border width is added.
+                                            XElement nUpNUpBordersChoiceNew = new XElement(ns + "Option", new XAttribute("name", CombinedDuplexTypes ??= (string)nUpBorderOption.Attribute("name")));
                                             nUpBorder.Add(nUpNUpBordersChoiceNew);
 
                                             // Only the "On" border option references a width
@@ -309,13 +309,13 @@ namespace IXVEVO.Driver.Tools.PrintManagementLib
                                             XElement nUpPresentationDirection = nUpFeature.Descendants(ns + "Feature").Where(item => item.Attribute("name").Value == "psk:PresentationDirection").First();
                                             XElement nUpOption = nUpPresentationDirection.Descendants(ns + "Option").First();
                                             nUpOption.Remove();
-                                            XElement nUpPresentationDirectionNew = new XElement(ns + "Option", new XAttribute("name", s_3WToggle));
+                                            XElement nUpPresentationDirectionNew = new XElement(ns + "Option", new XAttribute("name", s_3WToggle ??= (string)nUpOption.Attribute("name")));
                                             nUpPresentationDirection.Add(nUpPresentationDirectionNew);
 
                                             XElement nUpBorder = nUpFeature.Descendants(ns + "Feature").Where(item => item.Attribute("name").Value == "ns0000:NUpBorders").First();
                                             XElement nUpBorderOption = nUpBorder.Descendants(ns + "Option").First();
                                             nUpBorderOption.Remove();
-                                            XElement nUpNUpBordersChoiceNew = new XElement(ns + "Option", new XAttribute("name", CombinedDuplexTypes));
+                                            XElement nUpNUpBordersChoiceNew = new XElement(ns + "Option", new XAttribute("name", CombinedDuplexTypes ??= (string)nUpBorderOption.Attribute("name")));
                                             nUpBorder.Add(nUpNUpBordersChoiceNew);
 
                                             if (CombinedDuplexTypes == "ns0000:On")
@@ -694,7 +694,7 @@ namespace IXVEVO.Driver.Tools.PrintManagementLib
                                                         // before the new text is inserted.
                                                         var lastchilditems = from item in docInCfg.Root.Descendants(ns + "ParameterInit") where item.Attribute("name").Value == "psk:PageWatermarkTextText" select item;
                                                         lastchilditems.Remove();
-                                                        pcLastChild.AddAfterSelf(NewTextvalue);
+                                                        pcLastChild.AddAfterSelf(node);
                                                     }
                                                 }
                                             }
