@@ -507,7 +507,7 @@ namespace IXVEVO.Driver.Tools.PowershellCmdProcessor
         public const string WMParamOffsetVer = "ns0000:PageWatermarkPlacementOffsetHeight";
         public const string WmShade = "ns0000:PageWatermarkTextShade";
         public const string WmUsage = "ns0000:Usage";
-        public const string WmFirstPageOnly = "ns0000:PageWatermarkTextShade";
+        public const string WmFirstPageOnly = "ns0000:FirstPageOnly";
 
         //Constants for Policy feature
         public const string Policy = "Policy";

@@ -30,7 +30,7 @@ namespace IXVEVO.Driver.Tools.PowershellCmdProcessor
 
             List<Collection<PSObject>> listR = new List<Collection<PSObject>>();
             bool ret = VExecute(new List<string>() { command }, continueOnError, out listR);
-            if (ret && listR.Count > 0)
+            if (listR.Count > 0)
             {
                 result = listR[0];
             }
@@ -251,8 +251,8 @@ namespace IXVEVO.Driver.Tools.PowershellCmdProcessor
             logger.Info("Cache Print Ticket", "CachePrintCapability");
             try
             {
-                PrintServer Server = new PrintServer();
-                PrintQueue Queue = new PrintQueue(Server, QueueName, PrintSystemDesiredAccess.AdministratePrinter);
+                using PrintServer Server = new PrintServer();
+                using PrintQueue Queue = new PrintQueue(Server, QueueName, PrintSystemDesiredAccess.AdministratePrinter);
                 System.IO.MemoryStream capabilityStream = Queue.GetPrintCapabilitiesAsXml();
                 // The file name embeds the queue name as given. A queue name with characters that
                 // are invalid in a path makes this throw, which the catch turns into false.
@@ -285,8 +285,8 @@ namespace IXVEVO.Driver.Tools.PowershellCmdProcessor
             logger.Info("Cache Print ticket(s)", "CachePTForQueue");
             try
             {
-                PrintServer Server = new PrintServer();
-                PrintQueue Queue = new PrintQueue(Server, QueueName, PrintSystemDesiredAccess.AdministratePrinter);
+                using PrintServer Server = new PrintServer();
+                using PrintQueue Queue = new PrintQueue(Server, QueueName, PrintSystemDesiredAccess.AdministratePrinter);
                 PrintTicket ptDefault = Queue.DefaultPrintTicket;
                 string FileName = TempPath + @"\" + "IncomingPT_Default_" + QueueName + ".xml";
                 using (System.IO.FileStream ptFileStream = new System.IO.FileStream(FileName, System.IO.FileMode.Create))
@@ -325,8 +325,8 @@ namespace IXVEVO.Driver.Tools.PowershellCmdProcessor
             {
                 foreach (KeyValuePair<string, Dictionary<string, string>> kvp in PrinterDict)
                 {
-                    PrintServer Server = new PrintServer();
-                    PrintQueue Queue = new PrintQueue(Server, kvp.Key.ToString(), PrintSystemDesiredAccess.AdministratePrinter);
+                    using PrintServer Server = new PrintServer();
+                    using PrintQueue Queue = new PrintQueue(Server, kvp.Key.ToString(), PrintSystemDesiredAccess.AdministratePrinter);
                     PrintTicket ptDefault = Queue.DefaultPrintTicket;
                     string FileName = TempPath + @"\" + "IncomingPT_Default_" + kvp.Key.ToString() + ".xml";
                     using (System.IO.FileStream ptFileStream = new System.IO.FileStream(FileName, System.IO.FileMode.Create))
@@ -551,8 +551,8 @@ namespace IXVEVO.Driver.Tools.PowershellCmdProcessor
                         }
                     }
                     Console.WriteLine("Applying Print settings to " + kvp.Key.ToString());
-                    PrintServer Server = new PrintServer();
-                    PrintQueue Queue = new PrintQueue(Server, kvp.Key.ToString(), PrintSystemDesiredAccess.AdministratePrinter);
+                    using PrintServer Server = new PrintServer();
+                    using PrintQueue Queue = new PrintQueue(Server, kvp.Key.ToString(), PrintSystemDesiredAccess.AdministratePrinter);
                     string FileName = TempPath + @"\" + "IncomingPT_User_" + kvp.Key.ToString() + ".xml";
                     // Update NUp feature name and Papertype feature options in PT file
                     ConfigureNUpForUPDPT(FileName);
@@ -594,8 +594,8 @@ namespace IXVEVO.Driver.Tools.PowershellCmdProcessor
                     {
                         Console.WriteLine(FileName + " File not found.");
                         logger.Error(FileName + " File not found.", "ApplyPTOnQueue");
-                        // Returning here skips disposal and later queues. Queues handled earlier
-                        // in the loop keep their committed settings.
+                        // Returning here skips later queues. Queues handled earlier in the loop
+                        // keep their committed settings.
                         return false;
                     }
                     Queue.Commit();
@@ -664,8 +664,8 @@ namespace IXVEVO.Driver.Tools.PowershellCmdProcessor
             {
                 string FileName = TempPath + @"\" + "IncomingPT_Default_" + QueueName + ".xml";
                 string userPT = TempPath + @"\" + "IncomingPT_User_" + QueueName + ".xml";
-                PrintServer Server = new PrintServer();
-                PrintQueue Queue = new PrintQueue(Server, QueueName, PrintSystemDesiredAccess.AdministratePrinter);
+                using PrintServer Server = new PrintServer();
+                using PrintQueue Queue = new PrintQueue(Server, QueueName, PrintSystemDesiredAccess.AdministratePrinter);
                 logger.Info("Merge and Validate Default Print Ticket.", "ApplyPTOnQueue");
                 using (System.IO.FileStream ptFileStream = new System.IO.FileStream(FileName, System.IO.FileMode.Open))
                 {

@@ -98,8 +98,6 @@ namespace IXVEVO.Driver.Tools.PowershellCmdProcessor
                         return null;
 
                     }
-                    // The key is closed only on the success path; the early returns and the catch
-                    // leave it open.
                     openReskey.Close();
                 }
             }
@@ -108,6 +106,10 @@ namespace IXVEVO.Driver.Tools.PowershellCmdProcessor
                 // Only the exception message is logged, so the stack trace is lost.
                 logger.Error("",e.Message.ToString());
                 return null;
+            }
+            finally
+            {
+                openReskey?.Close();
             }
 
             return strkeyValue;
@@ -158,6 +160,10 @@ namespace IXVEVO.Driver.Tools.PowershellCmdProcessor
             {
                 logger.Error("",e.Message.ToString());
                 return null;
+            }
+            finally
+            {
+                openReskey?.Close();
             }
 
             // ToString keeps strings unchanged, but a DWORD gives its decimal text and a binary or
