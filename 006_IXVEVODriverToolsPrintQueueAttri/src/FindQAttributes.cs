@@ -70,7 +70,7 @@ namespace IXVEVO.Driver.Tools.PrintQueueAttributes
             {
                 foreach (PSObject o in PSObject)
                 {
-                    string queueName = null;
+                    string queueName = o.Properties["Name"]?.Value?.ToString();
                     // A queue qualifies only when both flags are set: the driver matches and is in
                     // static mode, and the port type is known and is neither USB nor WSD.
                     bool isOurDriver = false, isLocal = false;
@@ -87,9 +87,6 @@ namespace IXVEVO.Driver.Tools.PrintQueueAttributes
                             if (psItem.Value.ToString().Contains("IXVEVO Universal Printing PCL 6") ||
                                 psItem.Value.ToString().Contains("IXVEVO Universal Printing PS"))
                             {
-                                // This check uses the queue name taken from an earlier property.
-                                // If Name comes after DriverName, a null name is checked, and the
-                                // queue lands in PSPrinterList as null.
                                 if (!IsDynamicMode(queueName))
                                 {
                                     isOurDriver = true;

@@ -264,12 +264,11 @@ namespace IXVEVO.Driver.Tools.PrintQueueAttributes
                 // that PrinterDict is enumerated.
                 Qlist.Add(temp_printer);
 
+                TextWriter orig_stdout = Console.Out;
                 try
                 {
-                    TextWriter orig_stdout = Console.Out;
-                    // Console output is silenced while the installer runs. Every early return
-                    // below must restore orig_stdout first, or the rest of the tool prints
-                    // nothing.
+                    // Console output is silenced while the installer runs. The finally below
+                    // restores orig_stdout on every return and exception.
                     Console.SetOut(System.IO.TextWriter.Null);
 
                     string portName = string.Empty;
@@ -353,10 +352,12 @@ namespace IXVEVO.Driver.Tools.PrintQueueAttributes
                 }
                 catch (Exception e)
                 {
-                    // On an exception the console stays redirected to TextWriter.Null, because
-                    // orig_stdout is not restored here.
                     logger.Fatal("Installation Error", e, "InstallPrinter", 348);
                     return false;
+                }
+                finally
+                {
+                    Console.SetOut(orig_stdout);
                 }
             }
             logger.Info("Installing Queues Completed", "InstallPrinter", 352);
