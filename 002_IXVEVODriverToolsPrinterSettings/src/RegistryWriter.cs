@@ -34,7 +34,7 @@ namespace IXVEVO.Driver.Tools.PrinterSettings
                     // Each feature is written under a subkey named by its type, and the path is
                     // reset after the write so the types do not pile up into nested keys.
                     SubKeyPath = SubKeyPath + @"\" + Feat.FeatureType;
-                    RegistryKey sk1 = baseRegistryKey.CreateSubKey(SubKeyPath);
+                    using RegistryKey sk1 = baseRegistryKey.CreateSubKey(SubKeyPath);
                     if (Feat.IsLocked == 1)
                     {
                         // The _Locked value is written only for locked features; unlocked ones

@@ -62,6 +62,7 @@ namespace SUPDInstaller.Commands
                 _printPrefVM.ComboEnabled=true;
                 _printPrefVM.TextEnabled=true;
                 _printPrefVM.ErrorTextBox = true;
+                _printPrefVM.IsButtonEnabled = true;
                 OnCanExecuteChanged();
             }
         }

@@ -46,18 +46,19 @@ namespace SUPDInstaller.ViewModels
 
         public void GiveSuggestedPortName()
         {
-            string SuggestedPortName = TCPAddress;
+            // The name is cut to at most 63 characters before the uniqueness search, and the
+            // address is cut further to leave room for the suffix.
+            int maxLength = 63;
+            string SuggestedPortName = TCPAddress.Substring(0, Math.Min(TCPAddress.Length, maxLength));
             int queueInstanceNumber = 1;
 
             while (InstallationOptions.PortNames.Contains(SuggestedPortName))
             {
-                SuggestedPortName = $"{TCPAddress}_{queueInstanceNumber}";
+                string suffix = $"_{queueInstanceNumber}";
+                SuggestedPortName = TCPAddress.Substring(0, Math.Min(TCPAddress.Length, maxLength - suffix.Length)) + suffix;
                 queueInstanceNumber++;
             }
 
-            // The name is cut to at most 63 characters, and the cut is applied after the
-            // uniqueness search.
-            int maxLength = 63;
             string finalString = SuggestedPortName.Substring(0, Math.Min(SuggestedPortName.Length, maxLength));
 
             TCPPortName = finalString;

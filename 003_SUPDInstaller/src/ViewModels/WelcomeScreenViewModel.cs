@@ -23,8 +23,8 @@ namespace SUPDInstaller.ViewModels
                 _AgreeCheck = value;
                 if (_AgreeCheck)
                 {
-                    _AgreeCheckEnabled = true;
-                    _TextEnabled = true;
+                    AgreeCheckEnabled = true;
+                    TextEnabled = true;
                 }
                 OnPropertyChanged(nameof(AgreeCheck));
             }
