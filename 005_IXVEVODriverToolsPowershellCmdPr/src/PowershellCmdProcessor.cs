@@ -261,9 +261,6 @@ namespace IXVEVO.Driver.Tools.PowershellCmdProcessor
                 {
                     capabilityStream.WriteTo(capabilityFileStream);
                 }
-
-                Queue.Dispose();
-                Server.Dispose();
             }
             catch (Exception e)
             {
@@ -300,9 +297,6 @@ namespace IXVEVO.Driver.Tools.PowershellCmdProcessor
                 {
                     ptUser.SaveTo(ptFileStream);
                 }
-
-                Queue.Dispose();
-                Server.Dispose();
             }
             catch (Exception e)
             {
@@ -340,9 +334,6 @@ namespace IXVEVO.Driver.Tools.PowershellCmdProcessor
                     {
                         ptUser.SaveTo(ptFileStream);
                     }
-
-                    Queue.Dispose();
-                    Server.Dispose();
                 }
             }
             catch (Exception e)
@@ -640,8 +631,6 @@ namespace IXVEVO.Driver.Tools.PowershellCmdProcessor
                     }
                     Queue.Commit();
                     Server.Commit();
-                    Queue.Dispose();
-                    Server.Dispose();
                 }
                 #endregion
 
@@ -676,8 +665,6 @@ namespace IXVEVO.Driver.Tools.PowershellCmdProcessor
                 }
                 Queue.Commit();
                 Server.Commit();
-                Queue.Dispose();
-                Server.Dispose();
             }
             catch (Exception e)
             {

@@ -98,7 +98,6 @@ namespace IXVEVO.Driver.Tools.PowershellCmdProcessor
                         return null;
 
                     }
-                    openReskey.Close();
                 }
             }
             catch (Exception e)
@@ -153,7 +152,6 @@ namespace IXVEVO.Driver.Tools.PowershellCmdProcessor
                         return null;
 
                     }
-                    openReskey.Close();
                 }
             }
             catch (Exception e)

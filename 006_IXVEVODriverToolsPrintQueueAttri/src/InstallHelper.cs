@@ -347,8 +347,6 @@ namespace IXVEVO.Driver.Tools.PrintQueueAttributes
                         logger.Error("InstallState is false : Wrong installer arguments passed.", "InstallPrinter", 341);
                         return false;
                     }
-
-                    Console.SetOut(orig_stdout);
                 }
                 catch (Exception e)
                 {

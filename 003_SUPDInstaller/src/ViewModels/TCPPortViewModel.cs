@@ -59,9 +59,7 @@ namespace SUPDInstaller.ViewModels
                 queueInstanceNumber++;
             }
 
-            string finalString = SuggestedPortName.Substring(0, Math.Min(SuggestedPortName.Length, maxLength));
-
-            TCPPortName = finalString;
+            TCPPortName = SuggestedPortName;
         }
 
         private string _TCPPortName;
