@@ -7,7 +7,6 @@ using System.Reflection;
 using System.Runtime.InteropServices;
 using System.Xml.Linq;
 using IXVEVO.Driver.Tools.PowershellCmdProcessor;
-using System.ComponentModel.Design;
 namespace IXVEVO.Driver.Tools.PrintManagementLib
 {
     public class UpdateNow
@@ -25,13 +24,13 @@ namespace IXVEVO.Driver.Tools.PrintManagementLib
                 string outputxml = UpdateNow.SendBidiQuery(queuename, "");
                 if (!string.IsNullOrEmpty(outputxml))
                 {
-                    XDocument doc1 = XDocument.Parse(outputxml);
+                    XDocument bidiResponse = XDocument.Parse(outputxml);
                     // The definition file is expected beside the entry executable, so the path is
                     // built from the entry assembly rather than the working directory.
                     string path = new Uri(Assembly.GetEntryAssembly().GetName().CodeBase).LocalPath;
                     string folderPath = Path.GetDirectoryName(path);
                     string xmlpath = Path.Combine(folderPath, "HPOneDriverV4.xml");
-                    XDocument doc = (XDocument)XDocument.Load(xmlpath);
+                    XDocument doc = XDocument.Load(xmlpath);
                     // Gdl features drive the loop and carry the bidi query and value mapping; GPD
                     // features supply defaults only.
                     var Gdlvalues = from r in doc.Descendants("Gdl")
@@ -41,9 +40,8 @@ namespace IXVEVO.Driver.Tools.PrintManagementLib
                                     from c in r.Descendants("Feature")
                                     select c;
 
-                    PowershellCmdProcessor.PowerShellExecutor powerShellExecutor = new PowershellCmdProcessor.PowerShellExecutor();
+                    PowerShellExecutor powerShellExecutor = new PowerShellExecutor();
                     PowerShellCommandGenerator powerShellCommandGenerator = new PowerShellCommandGenerator();
-                    var schemavalues = doc1.Root.Descendants("Schema");
 
                     Console.WriteLine("Updating Printer Configuration...");
                    
@@ -61,7 +59,7 @@ namespace IXVEVO.Driver.Tools.PrintManagementLib
                             // The reported value is looked up by the same quote-stripped query
                             // string; First() throws when the printer reports no Schema of that
                             // name, and the outer per-feature catch then skips only this feature.
-                            XElement itemValue = doc1.Root.Descendants("Schema").Where(item => item.Attribute("name").Value == querystring.Value.Replace('"', ' ').Trim()).First();
+                            XElement itemValue = bidiResponse.Root.Descendants("Schema").Where(item => item.Attribute("name").Value == searchQuery).First();
                             var value = itemValue.Descendants().First();
                             XName name = value.Name;
                             string v = value.Value;

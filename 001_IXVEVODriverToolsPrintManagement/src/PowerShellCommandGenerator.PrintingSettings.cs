@@ -1,14 +1,9 @@
 using System;
 using System.Collections.Generic;
-using System.Collections.ObjectModel;
-using System.IO;
-using System.IO.Compression;
 using System.Linq;
-using System.Management.Automation;
 using System.Xml.Linq;
 using IXVEVO.Driver.Tools.PowershellCmdProcessor;
 using Feature = IXVEVO.Driver.Tools.PrinterSettings.Feature;
-using Newtonsoft.Json;
 
 namespace IXVEVO.Driver.Tools.PrintManagementLib
 {
@@ -22,11 +17,10 @@ namespace IXVEVO.Driver.Tools.PrintManagementLib
             // Each lookup overwrites them, with null on a miss.
             string featureValue = null;
             string optionValue = null;
-            string CustomMaximumSheetSize = null;
             bool isWaterMarkSet = false;
-            string CombinedDuplexTypes = null;
+            string nUpBorders = null;
             int PagesPerSheet = 0;
-            string s_3WToggle = null;
+            string nUpPageOrder = null;
             // Maps the word part of an N-up option to pages per sheet, after the "Up" suffix is
             // trimmed.
             Dictionary<string, int> NUpChoiceMap = new Dictionary<string, int>() {
@@ -73,18 +67,6 @@ namespace IXVEVO.Driver.Tools.PrintManagementLib
                 if (PrintTicketHelperObj.CachePTForQueue(QueueName) && PrintTicketHelperObj.CachePrintCapability(QueueName))
                 {
                     logger.Info("Successfully cached Print Ticket and Print Capabilities.");
-
-                    // Lists of features and options used to manipulate the cached Print Tickets as and when needed
-                    List<string> FeatureList = new List<string>()
-                {
-                    "ns0000:DocumentCoverFront",
-                    "ns0000:DocumentCoverBack"
-                };
-                    List<string> FeatureListForException = new List<string>()
-                {
-                    "ns0000:DocumentMediaException1",
-                    "ns0000:DocumentBlankSheetException1"
-                };
 
                     // File locations of the cached Print Tickets
                     string PTINCFGFilePath = PTFolderIncomingCfg + @"\" + "IncomingPT_Default_" + QueueName + ".xml";
@@ -155,10 +137,10 @@ namespace IXVEVO.Driver.Tools.PrintManagementLib
                                         // The decompressed text is parsed into ptModified. Edits
                                         // there reach the cached ticket only once recompressed and
                                         // written back below.
-                                        string CompressedJextPT = StringCompressor.DecompressString(ftJson);
+                                        string decompressedJobExtPT = StringCompressor.DecompressString(ftJson);
 
                                         // Parse the XML data
-                                        XElement ptModified = XElement.Parse(CompressedJextPT);
+                                        XElement ptModified = XElement.Parse(decompressedJobExtPT);
 
 
                                         foreach (Feature feature1 in printingFeatures)
@@ -180,12 +162,12 @@ namespace IXVEVO.Driver.Tools.PrintManagementLib
                                             if (feature1.FeatureName.Equals(@"NUpChoice_NUpPageOrderChoice"))
                                             {
                                                 FeatureMapper.optionMap.TryGetValue(feature1.CurrentOption, out optionValue);
-                                                s_3WToggle = optionValue;
+                                                nUpPageOrder = optionValue;
                                             }
                                             if (feature1.FeatureName.Equals(@"NUpChoice_NUpBordersChoice"))
                                             {
                                                 FeatureMapper.optionMap.TryGetValue(feature1.CurrentOption, out optionValue);
-                                                CombinedDuplexTypes = optionValue;
+                                                nUpBorders = optionValue;
                                             }
                                         }
 
@@ -205,7 +187,7 @@ namespace IXVEVO.Driver.Tools.PrintManagementLib
                                             // optionMap keeps the ticket's current one. The old
                                             // Option is removed and a new one appended rather than
                                             // renamed.
-                                            XElement nUpPresentationDirectionNew = new XElement(ns + "Option", new XAttribute("name", s_3WToggle ??= (string)nUpOption.Attribute("name")));
+                                            XElement nUpPresentationDirectionNew = new XElement(ns + "Option", new XAttribute("name", nUpPageOrder ??= (string)nUpOption.Attribute("name")));
                                             nUpPresentationDirection.Add(nUpPresentationDirectionNew);
 
                                             XElement nUpBorder = nUpFeature.Descendants(ns + "Feature").Where(item => item.Attribute("name").Value == "ns0000:NUpBorders").First();
@@ -213,13 +195,13 @@ namespace IXVEVO.Driver.Tools.PrintManagementLib
                                             nUpBorderOption.Remove();
                                             // The same holds for the border option, whose value
                                             // also decides below whether a border width is added.
-                                            XElement nUpNUpBordersChoiceNew = new XElement(ns + "Option", new XAttribute("name", CombinedDuplexTypes ??= (string)nUpBorderOption.Attribute("name")));
+                                            XElement nUpNUpBordersChoiceNew = new XElement(ns + "Option", new XAttribute("name", nUpBorders ??= (string)nUpBorderOption.Attribute("name")));
                                             nUpBorder.Add(nUpNUpBordersChoiceNew);
 
                                             // Only the "On" border option references a width
                                             // parameter, so its ParameterInit is created with it,
                                             // holding a width of 0.
-                                            if (CombinedDuplexTypes == "ns0000:On")
+                                            if (nUpBorders == "ns0000:On")
                                             {
                                                 XElement BorderWidth = new XElement(ns + "ScoredProperty", new XAttribute("name", "ns0000:BorderWidth"));
                                                 BorderWidth.Add(new XElement(ns + "ParameterRef", new XAttribute("name", "ns0000:DocumentNUpPageBorderWidth")));
@@ -256,7 +238,7 @@ namespace IXVEVO.Driver.Tools.PrintManagementLib
                                         else
                                         {
                                             // Add a new ParameterInit element if it doesn't exist
-                                            XElement lastChild = docInCfg.Root.Descendants(ns + "ParameterInit").Select(item => item).Last();
+                                            XElement lastChild = docInCfg.Root.Descendants(ns + "ParameterInit").Last();
                                             // lastChild comes from Last(), which throws when the
                                             // ticket has no ParameterInit at all. Inserting after
                                             // it keeps the ParameterInits together.
@@ -291,12 +273,12 @@ namespace IXVEVO.Driver.Tools.PrintManagementLib
                                             if (feature1.FeatureName.Equals(@"NUpChoice_NUpPageOrderChoice"))
                                             {
                                                 FeatureMapper.optionMap.TryGetValue(feature1.CurrentOption, out optionValue);
-                                                s_3WToggle = optionValue;
+                                                nUpPageOrder = optionValue;
                                             }
                                             if (feature1.FeatureName.Equals(@"NUpChoice_NUpBordersChoice"))
                                             {
                                                 FeatureMapper.optionMap.TryGetValue(feature1.CurrentOption, out optionValue);
-                                                CombinedDuplexTypes = optionValue;
+                                                nUpBorders = optionValue;
                                             }
                                         }
                                         IEnumerable<XElement> nUpFeature = ptModified.Descendants(ns + "Feature").Where(item => item.Attribute("name").Value == @"psk:DocumentNUp");
@@ -309,16 +291,16 @@ namespace IXVEVO.Driver.Tools.PrintManagementLib
                                             XElement nUpPresentationDirection = nUpFeature.Descendants(ns + "Feature").Where(item => item.Attribute("name").Value == "psk:PresentationDirection").First();
                                             XElement nUpOption = nUpPresentationDirection.Descendants(ns + "Option").First();
                                             nUpOption.Remove();
-                                            XElement nUpPresentationDirectionNew = new XElement(ns + "Option", new XAttribute("name", s_3WToggle ??= (string)nUpOption.Attribute("name")));
+                                            XElement nUpPresentationDirectionNew = new XElement(ns + "Option", new XAttribute("name", nUpPageOrder ??= (string)nUpOption.Attribute("name")));
                                             nUpPresentationDirection.Add(nUpPresentationDirectionNew);
 
                                             XElement nUpBorder = nUpFeature.Descendants(ns + "Feature").Where(item => item.Attribute("name").Value == "ns0000:NUpBorders").First();
                                             XElement nUpBorderOption = nUpBorder.Descendants(ns + "Option").First();
                                             nUpBorderOption.Remove();
-                                            XElement nUpNUpBordersChoiceNew = new XElement(ns + "Option", new XAttribute("name", CombinedDuplexTypes ??= (string)nUpBorderOption.Attribute("name")));
+                                            XElement nUpNUpBordersChoiceNew = new XElement(ns + "Option", new XAttribute("name", nUpBorders ??= (string)nUpBorderOption.Attribute("name")));
                                             nUpBorder.Add(nUpNUpBordersChoiceNew);
 
-                                            if (CombinedDuplexTypes == "ns0000:On")
+                                            if (nUpBorders == "ns0000:On")
                                             {
                                                 XElement BorderWidth = new XElement(ns + "ScoredProperty", new XAttribute("name", "ns0000:BorderWidth"));
                                                 BorderWidth.Add(new XElement(ns + "ParameterRef", new XAttribute("name", "ns0000:DocumentNUpPageBorderWidth")));
@@ -355,7 +337,7 @@ namespace IXVEVO.Driver.Tools.PrintManagementLib
                                         else
                                         {
                                             // Add a new ParameterInit element if it doesn't exist
-                                            XElement lastChild = docInCfg.Root.Descendants(ns + "ParameterInit").Select(item => item).Last();
+                                            XElement lastChild = docInCfg.Root.Descendants(ns + "ParameterInit").Last();
                                             // Last() above throws when the ticket holds no
                                             // ParameterInit.
                                             XElement newParameterInit = new XElement(ns + "ParameterInit", new XAttribute("name", "ns0000:JobExtPT"));
@@ -409,10 +391,10 @@ namespace IXVEVO.Driver.Tools.PrintManagementLib
                                         {
                                             ftInCfg = parameterInitsJobextPT.First();
                                             var ftJson = ftInCfg.Value;
-                                            string CompressedJextPT = StringCompressor.DecompressString(ftJson);
+                                            string decompressedJobExtPT = StringCompressor.DecompressString(ftJson);
 
                                             // Parse the XML data
-                                            XElement ptModified = XElement.Parse(CompressedJextPT);
+                                            XElement ptModified = XElement.Parse(decompressedJobExtPT);
 
                                             // Dictionary.Add throws on a repeated key, so each job
                                             // storage feature name may appear only once in the
@@ -487,10 +469,10 @@ namespace IXVEVO.Driver.Tools.PrintManagementLib
                                         {
                                             SpecialPageInCfg = SpecialPagesJob.First();
                                             var ftJson = SpecialPageInCfg.Value;
-                                            string CompressedJextPT = StringCompressor.DecompressString(ftJson);
+                                            string decompressedJobExtPT = StringCompressor.DecompressString(ftJson);
 
                                             // Parse the XML data
-                                            XElement ptModified = XElement.Parse(CompressedJextPT);
+                                            XElement ptModified = XElement.Parse(decompressedJobExtPT);
 
                                             SpecialPagesvalues.Add(feature.CurrentOption);
                                             inCounter++;
@@ -563,7 +545,7 @@ namespace IXVEVO.Driver.Tools.PrintManagementLib
                                         // feature still reaches the checks below.
                                         var setDeviceMargin = CreateSetPropertyCommand(QueueName, "JobDeviceMarigin", marginValue);
 
-                                        if (objPowershell.VExecute(setDeviceMargin, false, out Collection<PSObject> results1))
+                                        if (objPowershell.VExecute(setDeviceMargin, false, out _))
                                         {
                                             // Nothing to do. Successfully Executed/Applied Device Margin Settings
                                         }
@@ -627,9 +609,9 @@ namespace IXVEVO.Driver.Tools.PrintManagementLib
                                         var setMaximumSheetSize = CreateSetPropertyCommand(QueueName, "Custom_MaximumSheetSize", maxConfiguredValue);
                                         // Both limits are always sent, even when a size was
                                         // missing.
-                                        objPowershell.VExecute(setMaximumSheetSize, false, out Collection<PSObject> results2);
+                                        objPowershell.VExecute(setMaximumSheetSize, false, out _);
                                         var setMinimumSheetSize = CreateSetPropertyCommand(QueueName, "Custom_MinimumSheetSize", minConfiguredValue);
-                                        objPowershell.VExecute(setMinimumSheetSize, false, out Collection<PSObject> results3);
+                                        objPowershell.VExecute(setMinimumSheetSize, false, out _);
                                     }
                                     // Watermark settings are taken from the Print Capabilities and applied once
                                     if (FeatureMapper.featureMap.TryGetValue(feature.FeatureName, out featureValue) && feature.FeatureName.Equals("watermarks", StringComparison.OrdinalIgnoreCase) && isWaterMarkSet.Equals(false))
@@ -660,7 +642,7 @@ namespace IXVEVO.Driver.Tools.PrintManagementLib
                                                 // repeat this block.
                                                 presetWatermark(watermarkFtInCfg, printingFeatures, novalues, QueueName);
                                                 List<XElement> NewTextvalue = new List<XElement>();
-                                                XDocument dataTest = HandleWaterMarkConfig(watermarkFtInCfg, printingFeatures, NewTextvalue, QueueName);
+                                                HandleWaterMarkConfig(watermarkFtInCfg, printingFeatures, NewTextvalue, QueueName);
 
                                                 // Inserting before and then removing keeps the
                                                 // feature in the same position. The node belongs to
@@ -672,7 +654,7 @@ namespace IXVEVO.Driver.Tools.PrintManagementLib
                                                 var lastChild = docInCfg.Root.Descendants(ns + "ParameterInit");
                                                 if (lastChild.Any())
                                                 {
-                                                    XElement pcLastChild = lastChild.Select(item => item).Last();
+                                                    XElement pcLastChild = lastChild.Last();
                                                     foreach (XElement node in novalues)
                                                     {
                                                         // Any ParameterInit with the same name is removed
@@ -687,7 +669,7 @@ namespace IXVEVO.Driver.Tools.PrintManagementLib
                                                 }
                                                 if (NewTextvalue.Any())
                                                 {
-                                                    XElement pcLastChild = docInCfg.Root.Descendants(ns + "ParameterInit").Select(item => item).Last();
+                                                    XElement pcLastChild = docInCfg.Root.Descendants(ns + "ParameterInit").Last();
                                                     foreach (XElement node in NewTextvalue)
                                                     {
                                                         // Existing PageWatermarkTextText entries are removed
@@ -735,7 +717,7 @@ namespace IXVEVO.Driver.Tools.PrintManagementLib
                                             // into the scored property below.
                                             if (featureValue.Equals("psk:DocumentNUp"))
                                             {
-                                                optionInCfg = ftInCfg.Descendants(ns + "Option").Select(item => item);
+                                                optionInCfg = ftInCfg.Descendants(ns + "Option");
                                             }
                                             else
                                             {
@@ -768,7 +750,7 @@ namespace IXVEVO.Driver.Tools.PrintManagementLib
                                                 // Resolution requires the print quality mode to be added under ParameterInit
                                                 if (featureValue.Equals("ns0000:JobUserResolution"))
                                                 {
-                                                    var lastpcChild = docInCfg.Root.Descendants(ns + "ParameterInit").Select(item => item).Last();
+                                                    var lastpcChild = docInCfg.Root.Descendants(ns + "ParameterInit").Last();
 
                                                     XElement newParameterInitpc = new XElement(ns + "ParameterInit", new XAttribute("name", "ns0000:JobPrintQualityMode"));
                                                     newParameterInitpc.Add(new XElement(ns + "Value", new XAttribute(xsi + "type", "xsd:integer")));
@@ -786,14 +768,14 @@ namespace IXVEVO.Driver.Tools.PrintManagementLib
                                                     XElement presentationDirection = docInCfg.Root.Descendants(ns + "Feature").Where(item => item.Attribute("name").Value == "psk:PresentationDirection").First();
                                                     var option = featureInCfg.Descendants(ns + "Option").Where(item => item.Attribute("name").Value != optionValue);
                                                     option.Remove();
-                                                    var temp = featureInCfg.Descendants(ns + "Property");
-                                                    temp.Remove();
-                                                    var temps = featureInCfg.Descendants(ns + "ScoredProperty").Where(item => item.Attribute("name").Value != "ns0000:BorderWidth");
-                                                    temps.Remove();
+                                                    var properties = featureInCfg.Descendants(ns + "Property");
+                                                    properties.Remove();
+                                                    var otherScoredProperties = featureInCfg.Descendants(ns + "ScoredProperty").Where(item => item.Attribute("name").Value != "ns0000:BorderWidth");
+                                                    otherScoredProperties.Remove();
                                                     presentationDirection.AddAfterSelf(featureInCfg);
                                                     docInCfg.Save(PTINCFGFilePath);
 
-                                                    var bwLastChild = docInCfg.Root.Descendants(ns + "ParameterInit").Select(item => item).Last();
+                                                    var bwLastChild = docInCfg.Root.Descendants(ns + "ParameterInit").Last();
                                                     // Add a new ParameterInit element for the border width
                                                     XElement newParameterInit = new XElement(ns + "ParameterInit", new XAttribute("name", "ns0000:DocumentNUpPageBorderWidth"));
                                                     newParameterInit.Add(new XElement(ns + "Value", new XAttribute(xsi + "type", "xsd:integer")));
@@ -814,7 +796,7 @@ namespace IXVEVO.Driver.Tools.PrintManagementLib
                                                 // feature. First throws otherwise and the outer
                                                 // catch ends the run.
                                                 XElement OptionNodePTfeature = docInCfg.Root.Descendants(ns + "Feature").Where(item => item.Attribute("name").Value == featureValue).First();
-                                                XElement OptionNodePTfeatureInCfg = OptionNodePTfeature.Descendants(ns + "Option").Select(item => item).First();
+                                                XElement OptionNodePTfeatureInCfg = OptionNodePTfeature.Descendants(ns + "Option").First();
 
                                                 if (!featureValue.Equals("psk:DocumentNUp"))
                                                 {
@@ -866,16 +848,16 @@ namespace IXVEVO.Driver.Tools.PrintManagementLib
                                     {
                                         try
                                         {
-                                            var testLastChild = docInCfg.Root.Descendants(ns + "ParameterInit").Select(item => item).Last();
+                                            var lastParameterInit = docInCfg.Root.Descendants(ns + "ParameterInit").Last();
 
                                             //Creating New Child Node in the Print Ticket
-                                            XElement newTestParameterInit = new XElement(ns + "ParameterInit", new XAttribute("name", featureValue));
-                                            newTestParameterInit.Add(new XElement(ns + "Value", new XAttribute(xsi + "type", "xsd:integer")));
+                                            XElement maxSheetsParameterInit = new XElement(ns + "ParameterInit", new XAttribute("name", featureValue));
+                                            maxSheetsParameterInit.Add(new XElement(ns + "Value", new XAttribute(xsi + "type", "xsd:integer")));
                                             // Convert.ToInt32 throws on non-numeric text. The
                                             // local catch keeps that from ending the run, and no
                                             // ParameterInit is added.
-                                            newTestParameterInit.Element(ns + "Value").SetValue(Convert.ToInt32(feature.CurrentOption));
-                                            testLastChild.AddAfterSelf(newTestParameterInit);
+                                            maxSheetsParameterInit.Element(ns + "Value").SetValue(Convert.ToInt32(feature.CurrentOption));
+                                            lastParameterInit.AddAfterSelf(maxSheetsParameterInit);
                                             // Saves the changes in the modified IncomingPT_Default file
                                             docInCfg.Save(PTINCFGFilePath);
                                             AppliedFeatures.Add(feature.FeatureName);

@@ -6,10 +6,8 @@ using System.Linq;
 using System.Management.Automation;
 using System.Xml.Linq;
 using IXVEVO.Driver.Tools.PrinterSettings;
-using CommandLine;
 using System.Configuration;
 using System.Diagnostics;
-using IXVEVO.Driver.Tools.PrintManagementLib;
 
 namespace IXVEVO.Driver.Tools.PrintManagementLib
 {
@@ -131,15 +129,15 @@ namespace IXVEVO.Driver.Tools.PrintManagementLib
                         // stays the user's text. Default names skip this, since their entry
                         // already exists.
                         createConditionalXElement("ns0000:PageWatermarkName", GeneratedWMName); // New WM name Tag
-                        additionalElementList.Add(new XElement(ns0000Namespace + "PageWatermarkName".Split(':').Last(), GeneratedWMName));
+                        additionalElementList.Add(new XElement(ns0000Namespace + "PageWatermarkName", GeneratedWMName));
                         break;
                     case "Watermarks_WMFont":
                         createConditionalXElement("ns0000:PageWatermarkTextFont", f.CurrentOption);
-                        additionalElementList.Add(new XElement(ns0000Namespace + "PageWatermarkTextFont".Split(':').Last(), f.CurrentOption));
+                        additionalElementList.Add(new XElement(ns0000Namespace + "PageWatermarkTextFont", f.CurrentOption));
                         break;
                     case "Watermarks_WMShadeLevel":
                         createConditionalXElement("ns0000:PageWatermarkTextShade", f.CurrentOption);
-                        additionalElementList.Add(new XElement(ns0000Namespace + "PageWatermarkTextShade".Split(':').Last(), f.CurrentOption));
+                        additionalElementList.Add(new XElement(ns0000Namespace + "PageWatermarkTextShade", f.CurrentOption));
                         break;
                     case "Watermarks_WMColor":
                         // Converts a colour name into an ARGB hex string. Unknown names fall back
@@ -148,35 +146,35 @@ namespace IXVEVO.Driver.Tools.PrintManagementLib
                         {
                             case "Black":
                                 createConditionalXElement("psk:PageWatermarkTextColor", "#FF808080");
-                                additionalElementList.Add(new XElement(pskNamespace + "PageWatermarkTextColor".Split(':').Last(), "#FF808080"));
+                                additionalElementList.Add(new XElement(pskNamespace + "PageWatermarkTextColor", "#FF808080"));
                                 break;
                             case "Red":
                                 createConditionalXElement("psk:PageWatermarkTextColor", "#FFFF0000");
-                                additionalElementList.Add(new XElement(pskNamespace + "PageWatermarkTextColor".Split(':').Last(), "#FFFF0000"));
+                                additionalElementList.Add(new XElement(pskNamespace + "PageWatermarkTextColor", "#FFFF0000"));
                                 break;
                             case "Yellow":
                                 createConditionalXElement("psk:PageWatermarkTextColor", "#FFFFFF00");
-                                additionalElementList.Add(new XElement(pskNamespace + "PageWatermarkTextColor".Split(':').Last(), "#FFFFFF00"));
+                                additionalElementList.Add(new XElement(pskNamespace + "PageWatermarkTextColor", "#FFFFFF00"));
                                 break;
                             case "Green":
                                 createConditionalXElement("psk:PageWatermarkTextColor", "FF00FF00");
-                                additionalElementList.Add(new XElement(pskNamespace + "PageWatermarkTextColor".Split(':').Last(), "#FF00FF00"));
+                                additionalElementList.Add(new XElement(pskNamespace + "PageWatermarkTextColor", "#FF00FF00"));
                                 break;
                             case "Cyan":
                                 createConditionalXElement("psk:PageWatermarkTextColor", "#FF00FFFF");
-                                additionalElementList.Add(new XElement(pskNamespace + "PageWatermarkTextColor".Split(':').Last(), "#FF00FFFF"));
+                                additionalElementList.Add(new XElement(pskNamespace + "PageWatermarkTextColor", "#FF00FFFF"));
                                 break;
                             case "Blue":
                                 createConditionalXElement("psk:PageWatermarkTextColor", "#FF0000FF");
-                                additionalElementList.Add(new XElement(pskNamespace + "PageWatermarkTextColor".Split(':').Last(), "#FF0000FF"));
+                                additionalElementList.Add(new XElement(pskNamespace + "PageWatermarkTextColor", "#FF0000FF"));
                                 break;
                             case "Magenta":
                                 createConditionalXElement("psk:PageWatermarkTextColor", "#FFFF00FF");
-                                additionalElementList.Add(new XElement(pskNamespace + "PageWatermarkTextColor".Split(':').Last(), "#FFFF00FF"));
+                                additionalElementList.Add(new XElement(pskNamespace + "PageWatermarkTextColor", "#FFFF00FF"));
                                 break;
                             default:
                                 createConditionalXElement("psk:PageWatermarkTextColor", "#FF808080");
-                                additionalElementList.Add(new XElement(pskNamespace + "PageWatermarkTextColor".Split(':').Last(), "#FF808080"));
+                                additionalElementList.Add(new XElement(pskNamespace + "PageWatermarkTextColor", "#FF808080"));
                                 break;
                         }
                         break;
@@ -185,24 +183,24 @@ namespace IXVEVO.Driver.Tools.PrintManagementLib
                         // 0, so "true" also gives 0.
                         int boldValue = f.CurrentOption.Equals("True") ? 1 : 0;
                         createConditionalXElement("ns0000:PageWatermarkTextBold", f.CurrentOption);
-                        additionalElementList.Add(new XElement(ns0000Namespace + "PageWatermarkTextBold".Split(':').Last(), boldValue));
+                        additionalElementList.Add(new XElement(ns0000Namespace + "PageWatermarkTextBold", boldValue));
                         break;
                     case "Watermarks_Font Italic":
                         int italicValue = f.CurrentOption.Equals("True") ? 1 : 0;
                         createConditionalXElement("ns0000:PageWatermarkTextItalic", f.CurrentOption);
-                        additionalElementList.Add(new XElement(ns0000Namespace + "PageWatermarkTextItalic".Split(':').Last(), italicValue));
+                        additionalElementList.Add(new XElement(ns0000Namespace + "PageWatermarkTextItalic", italicValue));
                         break;
                     case "Watermarks_Font Outline":
                         int outlineValue = f.CurrentOption.Equals("True") ? 1 : 0;
                         createConditionalXElement("ns0000:PageWatermarkTextOutline", f.CurrentOption);
-                        additionalElementList.Add(new XElement(ns0000Namespace + "PageWatermarkTextOutline".Split(':').Last(), outlineValue));
+                        additionalElementList.Add(new XElement(ns0000Namespace + "PageWatermarkTextOutline", outlineValue));
                         break;
                     case "Watermarks_Transparency":
                     case "Watermarks_transparency":
                         // int.Parse throws on a non-numeric option, and nothing here catches it.
                         // The same holds for every int.Parse below.
                         createConditionalXElement_Integer("psk:PageWatermarkTransparency", int.Parse(f.CurrentOption));
-                        additionalElementList.Add(new XElement(pskNamespace + "PageWatermarkTransparency".Split(':').Last(), f.CurrentOption));
+                        additionalElementList.Add(new XElement(pskNamespace + "PageWatermarkTransparency", f.CurrentOption));
                         break;
                     case "Watermarks_WMPosition":
                     case "Watermarks_Positioning":
@@ -222,25 +220,25 @@ namespace IXVEVO.Driver.Tools.PrintManagementLib
                                 { "Bottom Right", "BottomRight"}
                             };
                         createConditionalXElement("ns0000:Placement", f.CurrentOption);
-                        additionalElementList.Add(new XElement(ns0000Namespace + "Placement".Split(':').Last(), "{" + ns0000Namespace + "}" + positionOptions[f.CurrentOption]));
+                        additionalElementList.Add(new XElement(ns0000Namespace + "Placement", "{" + ns0000Namespace + "}" + positionOptions[f.CurrentOption]));
                         break;
                     case "Watermarks_Scale":
                         createConditionalXElement_Integer("ns0000:PageWatermarkImageScaleWidth", int.Parse(f.CurrentOption));
-                        additionalElementList.Add(new XElement(ns0000Namespace + "PageWatermarkImageScaleWidth".Split(':').Last(), f.CurrentOption));
+                        additionalElementList.Add(new XElement(ns0000Namespace + "PageWatermarkImageScaleWidth", f.CurrentOption));
                         createConditionalXElement_Integer("ns0000:PageWatermarkImageScaleHeight", int.Parse(f.CurrentOption));
-                        additionalElementList.Add(new XElement(ns0000Namespace + "PageWatermarkImageScaleHeight".Split(':').Last(), f.CurrentOption));
+                        additionalElementList.Add(new XElement(ns0000Namespace + "PageWatermarkImageScaleHeight", f.CurrentOption));
                         break;
                     case "Watermarks_Layering":
                         createConditionalXElement("psk:Layering", f.CurrentOption);
                         // Same "{namespace}Keyword" form as Placement, using the psk namespace.
-                        additionalElementList.Add(new XElement(pskNamespace + "Layering".Split(':').Last(), "{" + pskNamespace + "}" + f.CurrentOption));
+                        additionalElementList.Add(new XElement(pskNamespace + "Layering", "{" + pskNamespace + "}" + f.CurrentOption));
                         break;
                     case "Watermarks_Image Path":
                         // An image path switches the watermark type to Image. This only sticks if
                         // no later Watermarks feature resets existingWM.
                         existingWM = 2;
                         createConditionalXElement("ns0000:PageWatermarkImageFile", f.CurrentOption);
-                        additionalElementList.Add(new XElement(ns0000Namespace + "PageWatermarkImageFile".Split(':').Last(), f.CurrentOption));
+                        additionalElementList.Add(new XElement(ns0000Namespace + "PageWatermarkImageFile", f.CurrentOption));
                         break;
                     case "Watermarks_Positioning_Horizontal Offset(inches)":
                     case "Watermarks_WMPosition_Horizontal Offset(inches)":
@@ -248,17 +246,17 @@ namespace IXVEVO.Driver.Tools.PrintManagementLib
                         // example, 2 becomes 50800. Fractional inches fail to parse.
                         int newXOffset = int.Parse(f.CurrentOption) * 25400;
                         createConditionalXElement_Integer("ns0000:PageWatermarkPlacementOffsetWidth", int.Parse(f.CurrentOption));
-                        additionalElementList.Add(new XElement(ns0000Namespace + "PageWatermarkPlacementOffsetWidth".Split(':').Last(), newXOffset));
+                        additionalElementList.Add(new XElement(ns0000Namespace + "PageWatermarkPlacementOffsetWidth", newXOffset));
                         break;
                     case "Watermarks_Positioning_Vertical Offset(inches)":
                     case "Watermarks_WMPosition_Vertical Offset(inches)":
                         int newYOffset = int.Parse(f.CurrentOption) * 25400;
                         createConditionalXElement_Integer("ns0000:PageWatermarkPlacementOffsetHeight", int.Parse(f.CurrentOption));
-                        additionalElementList.Add(new XElement(ns0000Namespace + "PageWatermarkPlacementOffsetHeight".Split(':').Last(), newYOffset));
+                        additionalElementList.Add(new XElement(ns0000Namespace + "PageWatermarkPlacementOffsetHeight", newYOffset));
                         break;
                     case "Watermarks_WMFontSize":
                         createConditionalXElement_Integer("psk:PageWatermarkTextFontSize", int.Parse(f.CurrentOption));
-                        additionalElementList.Add(new XElement(pskNamespace + "PageWatermarkTextFontSize".Split(':').Last(), f.CurrentOption));
+                        additionalElementList.Add(new XElement(pskNamespace + "PageWatermarkTextFontSize", f.CurrentOption));
                         break;
                     case "Watermarks_WMFormat":
                         // Find throws if no feature name contains "Watermarks_WMFormat". In this
@@ -280,7 +278,7 @@ namespace IXVEVO.Driver.Tools.PrintManagementLib
                                               .Replace("Date and Time", "Date3} {Time")
                                               .Replace(" ", "");
                         createConditionalXElement("psk:PageWatermarkTextText", replaced);
-                        additionalElementList.Add(new XElement(pskNamespace + "PageWatermarkTextText".Split(':').Last(), replaced));
+                        additionalElementList.Add(new XElement(pskNamespace + "PageWatermarkTextText", replaced));
 
                         var s = new XElement(psfNamespace + "ParameterInit", new XAttribute("name", "psk:PageWatermarkTextText"));
                         s.Add(new XElement(psfNamespace + "Value", new XAttribute(xsiNamespace + "type", "xsd:string")));
@@ -299,29 +297,29 @@ namespace IXVEVO.Driver.Tools.PrintManagementLib
                         if (f.CurrentOption.Equals("Horizontal"))
                         {
                             createConditionalXElement_Integer("psk:PageWatermarkTextAngle", 0);
-                            additionalElementList.Add(new XElement(pskNamespace + "PageWatermarkTextAngle".Split(':').Last(), "0"));
+                            additionalElementList.Add(new XElement(pskNamespace + "PageWatermarkTextAngle", "0"));
                         }
                         else if (f.CurrentOption.Equals("Vertical"))
                         {
                             createConditionalXElement_Integer("psk:PageWatermarkTextAngle", 90);
-                            additionalElementList.Add(new XElement(pskNamespace + "PageWatermarkTextAngle".Split(':').Last(), "90"));
+                            additionalElementList.Add(new XElement(pskNamespace + "PageWatermarkTextAngle", "90"));
                         }
                         break;
                     case "Watermarks_WMFontEscapement_WMCustomAngle":
                         createConditionalXElement_Integer("psk:PageWatermarkTextAngle", int.Parse(f.CurrentOption));
-                        additionalElementList.Add(new XElement(pskNamespace + "PageWatermarkTextAngle".Split(':').Last(), f.CurrentOption));
+                        additionalElementList.Add(new XElement(pskNamespace + "PageWatermarkTextAngle", f.CurrentOption));
                         break;
                     case "PageWatermarkPlacementOffsetWidth":
                         createConditionalXElement_Integer("ns0000:PageWatermarkPlacementOffsetWidth", int.Parse(f.CurrentOption));
-                        additionalElementList.Add(new XElement(ns0000Namespace + "PageWatermarkPlacementOffsetWidth".Split(':').Last(), f.CurrentOption));
+                        additionalElementList.Add(new XElement(ns0000Namespace + "PageWatermarkPlacementOffsetWidth", f.CurrentOption));
                         break;
                     case "PageWatermarkPlacementOffsetHeight":
                         createConditionalXElement_Integer("ns0000:PageWatermarkPlacementOffsetHeight", int.Parse(f.CurrentOption));
-                        additionalElementList.Add(new XElement(ns0000Namespace + "PageWatermarkPlacementOffsetHeight".Split(':').Last(), f.CurrentOption));
+                        additionalElementList.Add(new XElement(ns0000Namespace + "PageWatermarkPlacementOffsetHeight", f.CurrentOption));
                         break;
                     case "PageWatermarkTextRightToLeft":
                         createConditionalXElement_Integer("ns0000:PageWatermarkTextRightToLeft", int.Parse(f.CurrentOption));
-                        additionalElementList.Add(new XElement(ns0000Namespace + "PageWatermarkTextRightToLeft".Split(':').Last(), f.CurrentOption));
+                        additionalElementList.Add(new XElement(ns0000Namespace + "PageWatermarkTextRightToLeft", f.CurrentOption));
                         break;
                     case "Watermarks_Message":
                         // The message text is used only when the format is "None" or absent, so
@@ -329,7 +327,7 @@ namespace IXVEVO.Driver.Tools.PrintManagementLib
                         if ((printingFeatures.Find(x => x.FeatureName.Contains("Watermarks_WMFormat"))?.CurrentOption ?? "None") == "None")
                         {
                             createConditionalXElement("psk:PageWatermarkTextText", f.CurrentOption);
-                            additionalElementList.Add(new XElement(pskNamespace + "PageWatermarkTextText".Split(':').Last(), f.CurrentOption));
+                            additionalElementList.Add(new XElement(pskNamespace + "PageWatermarkTextText", f.CurrentOption));
                         }
                         break;
                     default:
@@ -344,7 +342,6 @@ namespace IXVEVO.Driver.Tools.PrintManagementLib
 
                 // Apply Linq to XML to find the last <PageWatermark> element
                 XElement lastWatermark = unifiedXml.Root.Descendants(pskNamespace + "PageWatermark")
-                    .Select(item => item)
                     .Last();
 
                 XElement newWatermark = null;
@@ -372,7 +369,7 @@ namespace IXVEVO.Driver.Tools.PrintManagementLib
                 }
                 else
                 {
-                    wmType = $"ns0000:Image";
+                    wmType = "ns0000:Image";
                     newWatermark = new XElement(pskNamespace + "PageWatermark",
                         new XAttribute("name", GeneratedWMName),
                         new XAttribute("type", wmType),
@@ -470,7 +467,7 @@ namespace IXVEVO.Driver.Tools.PrintManagementLib
             if (!string.IsNullOrEmpty(PortType) && (PortType.IndexOf("Local", StringComparison.OrdinalIgnoreCase) < 0))
             {
                 var stopwatch = new Stopwatch();
-                logger.Info($"Stopwatch started.");
+                logger.Info("Stopwatch started.");
                 stopwatch.Start();
                 // Wait for the configured time (90000 ms by default) to ensure the printer is fully initialized
                 // before applying the settings
@@ -490,7 +487,7 @@ namespace IXVEVO.Driver.Tools.PrintManagementLib
                     System.Threading.Thread.Sleep(90000);
                 }
                 stopwatch.Stop();
-                logger.Info($"Stopwatch stopped.");
+                logger.Info("Stopwatch stopped.");
             }
             // Incase of DCU Option for Store Prints on, reset the Lock on Features first
             if(optionsInfo.Update != null)
@@ -499,11 +496,11 @@ namespace IXVEVO.Driver.Tools.PrintManagementLib
                 string setPropertyCommand = CreateSetPropertyCommand(QueueName, "DCU_policy", "{ }");
                 if (objPowershell.VExecute(setPropertyCommand, false, out dcuLockRes))
                 {
-                    logger.Info($"Lock reset successful");
+                    logger.Info("Lock reset successful");
                 }
                 else
                 {
-                    logger.Error($"Lock reset failed");
+                    logger.Error("Lock reset failed");
                 }
             }
             if (optionsInfo.Update != null)
@@ -514,11 +511,11 @@ namespace IXVEVO.Driver.Tools.PrintManagementLib
                 string setPropertyCommand = CreateSetPropertyCommand(QueueName, "PresetsFromDCU", " ");
                 if (objPowershell.VExecute(setPropertyCommand, false, out dcuPresetsRes))
                 {
-                    logger.Info($"DCU Presets reset successful");
+                    logger.Info("DCU Presets reset successful");
                 }
                 else
                 {
-                    logger.Error($"DCU Presets reset sfailed");                   
+                    logger.Error("DCU Presets reset sfailed");                   
                 }
             }
 

@@ -1,5 +1,4 @@
 using IXVEVO.Driver.Tools.PowershellCmdProcessor;
-using IXVEVO.Driver.Tools.PrinterSettings;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
@@ -7,9 +6,7 @@ using System.IO;
 using System.IO.Compression;
 using System.Linq;
 using System.Management.Automation;
-using System.Printing;
 using System.Runtime.InteropServices;
-using System.Security.Principal;
 using System.Text;
 using System.Xml.Linq;
 #pragma warning disable 1591, 1573
@@ -22,14 +19,13 @@ namespace IXVEVO.Driver.Tools.PrintManagementLib
         private void ApplyJobCommandsRemovalSettings(Dictionary<string, string> jobCmdsParam, XDocument defaultPT, string PTPath, string QueueName)
         {
             string incomingPTPath = PTPath + @"\IncomingPT_Default_" + QueueName + ".xml";
-            string incomingPCPath = PTPath + @"\IncomingPC_" + QueueName + ".xml";
 
             try
             {
-                XNamespace pskNS = "http://schemas.microsoft.com/windows/2003/08/printing/printschemaframework";
-                XNamespace psfNS = "http://www.w3.org/2001/XMLSchema-instance";
+                XNamespace ns = "http://schemas.microsoft.com/windows/2003/08/printing/printschemaframework";
+                XNamespace xsi = "http://www.w3.org/2001/XMLSchema-instance";
 
-                XElement existingJobCommandsNode = (from item in defaultPT.Root.Descendants(pskNS + "Feature")
+                XElement existingJobCommandsNode = (from item in defaultPT.Root.Descendants(ns + "Feature")
                                                     where item.Attribute("name").Value == "ns0000:JobCommandsRemoval"
                                                     select item).FirstOrDefault();
 
@@ -81,38 +77,38 @@ namespace IXVEVO.Driver.Tools.PrintManagementLib
                 // Only proceed if we have commands to remove
                 if (!string.IsNullOrEmpty(removeCommandsValue))
                 {
-                    XElement jobCmdsNode = new XElement(pskNS + "Feature",
+                    XElement jobCmdsNode = new XElement(ns + "Feature",
                         new XAttribute("name", "ns0000:JobCommandsRemoval"));
 
-                    XElement xoptn = new XElement(pskNS + "Option",
+                    XElement optionNode = new XElement(ns + "Option",
                         new XAttribute("name", "ns0000:RemoveSpecificCommands"));
 
-                    XElement xpp = new XElement(pskNS + "ScoredProperty",
+                    XElement scoredProperty = new XElement(ns + "ScoredProperty",
                         new XAttribute("name", "ns0000:JobAcctRangeCommand"));
 
-                    var vn = new XElement(pskNS + "ParameterRef",
+                    var parameterRef = new XElement(ns + "ParameterRef",
                         new XAttribute("name", "ns0000:JobAcctRangeCommandValue"));
 
-                    xpp.Add(vn);
-                    xoptn.Add(xpp);
-                    jobCmdsNode.Add(xoptn);
+                    scoredProperty.Add(parameterRef);
+                    optionNode.Add(scoredProperty);
+                    jobCmdsNode.Add(optionNode);
 
                     existingJobCommandsNode.AddAfterSelf(jobCmdsNode);
                     existingJobCommandsNode.Remove();
 
-                    XElement existingParamInitNode = (from item in defaultPT.Root.Descendants(pskNS + "ParameterInit")
+                    XElement existingParamInitNode = (from item in defaultPT.Root.Descendants(ns + "ParameterInit")
                                                       where item.Attribute("name").Value == "ns0000:JobAcctRangeCommandValue"
                                                       select item).FirstOrDefault();
                     if (existingParamInitNode != null)
                         existingParamInitNode.Remove();
 
-                    XElement lastParamInitNode = (from item in defaultPT.Root.Descendants(pskNS + "ParameterInit")
+                    XElement lastParamInitNode = (from item in defaultPT.Root.Descendants(ns + "ParameterInit")
                                                   select item).LastOrDefault();
 
-                    XElement paramInit = new XElement(pskNS + "ParameterInit",
+                    XElement paramInit = new XElement(ns + "ParameterInit",
                         new XAttribute("name", "ns0000:JobAcctRangeCommandValue"));
 
-                    XElement valueElement = new XElement(pskNS + "Value", new XAttribute(psfNS + "type", "xsd:string"));
+                    XElement valueElement = new XElement(ns + "Value", new XAttribute(xsi + "type", "xsd:string"));
                     valueElement.SetValue(removeCommandsValue);
                     paramInit.Add(valueElement);
 
@@ -172,10 +168,10 @@ namespace IXVEVO.Driver.Tools.PrintManagementLib
             {
                 pdl = pdl.ToUpper(); // Convert pdl to uppercase for consistency
                 Dictionary<string, string> productDict = new Dictionary<string, string>{
-                    { "PCL6".ToUpper(), "1284_CID_HPLJPDLV1" },
-                    { "PS".ToUpper(), "1284_CID_HPLJPDLV1" },
-                    { "PCL3".ToUpper(), "1284_CID_HPIJCCAV1" },
-                    {"PCLmS".ToUpper(), "1284_CID_HPLJPCLMSMV2" }
+                    { "PCL6", "1284_CID_HPLJPDLV1" },
+                    { "PS", "1284_CID_HPLJPDLV1" },
+                    { "PCL3", "1284_CID_HPIJCCAV1" },
+                    {"PCLMS", "1284_CID_HPLJPCLMSMV2" }
                 };
 
                 if (force && productDict.TryGetValue(pdl, out var cidValue))
@@ -205,7 +201,7 @@ namespace IXVEVO.Driver.Tools.PrintManagementLib
                             {
                                 if (string.Compare(property.Name, "Value") == 0)
                                 {
-                                    cidStr = ((object)property.Value).ToString();
+                                    cidStr = property.Value.ToString();
                                 }
                             }
                         }
@@ -268,8 +264,7 @@ namespace IXVEVO.Driver.Tools.PrintManagementLib
             logger.Info("Getting all Existing printer ports");
 
             Collection<PSObject> result;
-            string result_to_check = "Get-PrinterPort";
-            if (objPowershell.VExecute(result_to_check, false, out result))
+            if (objPowershell.VExecute("Get-PrinterPort", false, out result))
             {
                 foreach (PSObject pk in result)
                 {
