@@ -31,7 +31,7 @@ namespace IXVEVO.Driver.Tools.PrinterSettings
             this.FeatureType = FeatureType;
             // A missing lock attribute or any value other than TRUE in any case gives 0.
             if (FeatureElement.Attribute("lock") != null)
-                IsLocked =  FeatureElement.Attribute("lock").Value.ToString().Equals("TRUE",StringComparison.OrdinalIgnoreCase)? 1 : 0;
+                IsLocked =  FeatureElement.Attribute("lock").Value.Equals("TRUE",StringComparison.OrdinalIgnoreCase)? 1 : 0;
             else
                 IsLocked = 0;
         }

@@ -45,7 +45,7 @@ namespace IXVEVO.Driver.Tools.PrinterSettings
                 }
                 catch (Exception e)
                 {
-                    Console.WriteLine("Incorrect xml format : {0}", e.Message.ToString());
+                    Console.WriteLine("Incorrect xml format : {0}", e.Message);
                     return false;
                 }
                 // Runs only after a successful load, so Root is set; errors while walking features
@@ -77,9 +77,7 @@ namespace IXVEVO.Driver.Tools.PrinterSettings
                     // Takes the child elements of every printing or physical element under any
                     // current element; each child becomes one top-level feature.
                     var PrintFeatures = Root.Descendants("current")
-                        .Select(elm => elm)
                         .Descendants(ft)
-                        .Select(el => el)
                         .Elements();
 
                     if (PrintFeatures.Any())
@@ -91,7 +89,7 @@ namespace IXVEVO.Driver.Tools.PrinterSettings
                 }
                 catch (Exception e)
                 {
-                    Console.WriteLine("{0}", e.Message.ToString());
+                    Console.WriteLine("{0}", e.Message);
                 }
 
             }
@@ -115,10 +113,10 @@ namespace IXVEVO.Driver.Tools.PrinterSettings
                 if (FeatureElement.Descendants("feature") != null)
                 {
                     IEnumerable<XElement> subFeatures = null;
-                    string sufeaFeaturetureName = FeatureElement.FirstNode.ToString().Trim();
+                    string ownName = FeatureElement.FirstNode.ToString().Trim();
                     // For these two names the selected value is read from the first option element
                     // rather than current_option, matching how Feature reads CurrentOption.
-                    if (sufeaFeaturetureName.Equals("Image Path") || sufeaFeaturetureName.Equals("Image Name"))
+                    if (ownName.Equals("Image Path") || ownName.Equals("Image Name"))
                     {
                         // Only the feature children of the option whose first node equals the
                         // selected value are walked, so settings under unselected options are
@@ -128,7 +126,7 @@ namespace IXVEVO.Driver.Tools.PrinterSettings
                           .Select(el => new { el, CurrentFeature = el.FirstNode.ToString().Trim() })
                           .Where(e => e.CurrentFeature == FeatureElement.Element("option").Value)
                           .Select(e => e.el)
-                          .Elements("feature").Select(el => el);
+                          .Elements("feature");
                     }
                     else
                     {
@@ -137,7 +135,7 @@ namespace IXVEVO.Driver.Tools.PrinterSettings
                         .Select(el => new { el, CurrentFeature = el.FirstNode.ToString().Trim() })
                         .Where(e => e.CurrentFeature == FeatureElement.Element("current_option").Value)
                         .Select(e => e.el)
-                        .Elements("feature").Select(el => el);
+                        .Elements("feature");
                     }
                     AddFeaturesToList(subFeatures, FeatName, FeatureType);
                 }

@@ -1,7 +1,6 @@
 using System;
 using Microsoft.Win32;
 using System.Collections.Generic;
-using IXVEVO.Driver.Tools.PowershellCmdProcessor;
 
 namespace IXVEVO.Driver.Tools.PrinterSettings
 {
@@ -34,14 +33,14 @@ namespace IXVEVO.Driver.Tools.PrinterSettings
                     // Each feature is written under a subkey named by its type, and the path is
                     // reset after the write so the types do not pile up into nested keys.
                     SubKeyPath = SubKeyPath + @"\" + Feat.FeatureType;
-                    using RegistryKey sk1 = baseRegistryKey.CreateSubKey(SubKeyPath);
+                    using RegistryKey featureKey = baseRegistryKey.CreateSubKey(SubKeyPath);
                     if (Feat.IsLocked == 1)
                     {
                         // The _Locked value is written only for locked features; unlocked ones
                         // leave it absent rather than storing 0.
-                        sk1.SetValue(Feat.FeatureName + "_Locked", Feat.IsLocked);
+                        featureKey.SetValue(Feat.FeatureName + "_Locked", Feat.IsLocked);
                     }
-                    sk1.SetValue(Feat.FeatureName + "_CurrentOption", Feat.CurrentOption);
+                    featureKey.SetValue(Feat.FeatureName + "_CurrentOption", Feat.CurrentOption);
                     SubKeyPath = RegistryPath + @"\" + "ConfigurationData";
                 }
                 baseRegistryKey.Close();
@@ -55,15 +54,15 @@ namespace IXVEVO.Driver.Tools.PrinterSettings
         private bool ValidateForExistence(string RegistryPath)
         {
             RegistryKey baseRegistryKey = Registry.LocalMachine;
-            RegistryKey sk1 = null;
+            RegistryKey queueKey = null;
             try
             {
                 // Opening for write checks both existence and write access; any exception is
                 // reported and counts as not existing.
-                sk1 = baseRegistryKey.OpenSubKey(RegistryPath, true);
-                if (sk1 != null)
+                queueKey = baseRegistryKey.OpenSubKey(RegistryPath, true);
+                if (queueKey != null)
                 {
-                    sk1.Close();
+                    queueKey.Close();
                     return true;
                 }
             }
