@@ -55,7 +55,7 @@ namespace IXVEVO.Driver.Tools.PowershellCmdProcessor
             }
             catch (Exception e)
             {
-                logger.Fatal("Error in getting private values from INF package :" + e.Message.ToString()
+                logger.Fatal("Error in getting private values from INF package :" + e.Message
                    , methodName: nameof(GetPrivateProfileString));
                 return -1;
             }

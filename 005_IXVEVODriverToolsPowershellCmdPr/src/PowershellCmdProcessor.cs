@@ -4,9 +4,7 @@ using System.Collections.ObjectModel;
 using System.Management.Automation;
 using System.Management.Automation.Runspaces;
 using System.Printing;
-using System.Runtime.InteropServices;
 using System.IO;
-using System.Xml.Serialization;
 using System.Xml.XPath;
 using System.Xml.Linq;
 using System.Linq;
@@ -46,7 +44,7 @@ namespace IXVEVO.Driver.Tools.PowershellCmdProcessor
         public bool VExecute(List<string> commands, bool continueOnError, out List<Collection<PSObject>> result)
         {
             logger.Info("Poweshell command Execution started.", "VExecute");
-            logger.Info("Process architecture: " + ((Environment.Is64BitProcess == true) ? "64" : "86"), "VExecute");
+            logger.Info("Process architecture: " + (Environment.Is64BitProcess ? "64" : "86"), "VExecute");
 
             // The out-of-process run happens only when the in-process run returns false, meaning
             // some command had errors. The whole command list is then run again from the start, so
@@ -201,7 +199,7 @@ namespace IXVEVO.Driver.Tools.PowershellCmdProcessor
             logger.Info("Create Print ticket folder", "CreatePTFolder");
             try
             {           
-                if(InCurrentDirectory == false)
+                if(!InCurrentDirectory)
                     TempPath = Path.GetTempPath();                
                 else
                     TempPath = System.IO.Directory.GetCurrentDirectory() + @"\";
@@ -320,16 +318,16 @@ namespace IXVEVO.Driver.Tools.PowershellCmdProcessor
                 foreach (KeyValuePair<string, Dictionary<string, string>> kvp in PrinterDict)
                 {
                     using PrintServer Server = new PrintServer();
-                    using PrintQueue Queue = new PrintQueue(Server, kvp.Key.ToString(), PrintSystemDesiredAccess.AdministratePrinter);
+                    using PrintQueue Queue = new PrintQueue(Server, kvp.Key, PrintSystemDesiredAccess.AdministratePrinter);
                     PrintTicket ptDefault = Queue.DefaultPrintTicket;
-                    string FileName = TempPath + @"\" + "IncomingPT_Default_" + kvp.Key.ToString() + ".xml";
+                    string FileName = TempPath + @"\" + "IncomingPT_Default_" + kvp.Key + ".xml";
                     using (System.IO.FileStream ptFileStream = new System.IO.FileStream(FileName, System.IO.FileMode.Create))
                     {
                         ptDefault.SaveTo(ptFileStream);
                     }
 
                     PrintTicket ptUser = Queue.UserPrintTicket;
-                    FileName = TempPath + @"\" + "IncomingPT_User_" + kvp.Key.ToString() + ".xml";
+                    FileName = TempPath + @"\" + "IncomingPT_User_" + kvp.Key + ".xml";
                     using (System.IO.FileStream ptFileStream = new System.IO.FileStream(FileName, System.IO.FileMode.Create))
                     {
                         ptUser.SaveTo(ptFileStream);
@@ -362,11 +360,10 @@ namespace IXVEVO.Driver.Tools.PowershellCmdProcessor
                                                 where item.Attribute("name").Value == NUpFeature
                                                 select item;
                 // If N-Up feature node not avaiable in PT then donot change anything in PT User file
-                var search = results.Any();
-                if (search)
+                if (results.Any())
                 {
-                    XElement iList = results.First();
-                    iList.Attribute("name").SetValue(DocNUpFeature);
+                    XElement nUpFeature = results.First();
+                    nUpFeature.Attribute("name").SetValue(DocNUpFeature);
                     el.Save(PT);
                 }
                 else
@@ -467,24 +464,23 @@ namespace IXVEVO.Driver.Tools.PowershellCmdProcessor
                                                 where item.Attribute("name").Value == PaperTypeFeature
                                                 select item;
                 // If PaperType feature node not avaiable in PT then donot change anything in PT User file
-                var search = results.Any();
-                if (search)
+                if (results.Any())
                 {
-                    XElement iList = results.First();
+                    XElement paperTypeFeature = results.First();
                     // Only the first Option under the feature is considered. A feature without an
                     // Option makes First throw, which is caught and leaves the file unchanged.
-                    XElement iListOpt = iList.Descendants(nsps + "Option").First();
-                    string pt = iListOpt.Attribute("name").Value;
-                    string NPT = null;
+                    XElement paperTypeOption = paperTypeFeature.Descendants(nsps + "Option").First();
+                    string paperType = paperTypeOption.Attribute("name").Value;
+                    string newPaperType = null;
 
-                    if (PTConvertDict.TryGetValue(pt, out NPT))
+                    if (PTConvertDict.TryGetValue(paperType, out newPaperType))
                     {
-                        iListOpt.Attribute("name").SetValue(NPT);
+                        paperTypeOption.Attribute("name").SetValue(newPaperType);
                         el.Save(PT);
                     }
                     else
                     {
-                        iListOpt.Attribute("name").SetValue("psk:AutoSelect");
+                        paperTypeOption.Attribute("name").SetValue("psk:AutoSelect");
                         el.Save(PT);
                     }
                 }
@@ -508,7 +504,7 @@ namespace IXVEVO.Driver.Tools.PowershellCmdProcessor
             // working directory. Caching must therefore have used that folder name for the files
             // to be found.
             if (InCurrentDirectory)
-                TempPath = Directory.GetCurrentDirectory() + @"\" + "MigrationPrintTickets";
+                TempPath = Directory.GetCurrentDirectory() + @"\" + InstallerConstants.MigrationPTFolder;
             try
             {
                 #region InitializeUPD
@@ -541,10 +537,10 @@ namespace IXVEVO.Driver.Tools.PowershellCmdProcessor
                             System.Threading.Thread.Sleep(90 * 1000);
                         }
                     }
-                    Console.WriteLine("Applying Print settings to " + kvp.Key.ToString());
+                    Console.WriteLine("Applying Print settings to " + kvp.Key);
                     using PrintServer Server = new PrintServer();
-                    using PrintQueue Queue = new PrintQueue(Server, kvp.Key.ToString(), PrintSystemDesiredAccess.AdministratePrinter);
-                    string FileName = TempPath + @"\" + "IncomingPT_User_" + kvp.Key.ToString() + ".xml";
+                    using PrintQueue Queue = new PrintQueue(Server, kvp.Key, PrintSystemDesiredAccess.AdministratePrinter);
+                    string FileName = TempPath + @"\" + "IncomingPT_User_" + kvp.Key + ".xml";
                     // Update NUp feature name and Papertype feature options in PT file
                     ConfigureNUpForUPDPT(FileName);
                     ConfigurePapertypeUPDPT(FileName);
@@ -561,7 +557,7 @@ namespace IXVEVO.Driver.Tools.PowershellCmdProcessor
                     Server.Commit();
                     // Save the merged print ticket to file
                     PrintTicket ptUser = Queue.UserPrintTicket;
-                    string FilePathAfterPTChange = TempPath + @"\" + "IncomingPT_User_New_" + kvp.Key.ToString() + ".xml";
+                    string FilePathAfterPTChange = TempPath + @"\" + "IncomingPT_User_New_" + kvp.Key + ".xml";
                     using (System.IO.FileStream ptFileStream = new System.IO.FileStream(FilePathAfterPTChange, System.IO.FileMode.Create))
                     {
                         ptUser.SaveTo(ptFileStream);
@@ -591,7 +587,7 @@ namespace IXVEVO.Driver.Tools.PowershellCmdProcessor
                     }
                     Queue.Commit();
                     Server.Commit();
-                    FileName = TempPath + @"\" + "IncomingPT_Default_" + kvp.Key.ToString() + ".xml";
+                    FileName = TempPath + @"\" + "IncomingPT_Default_" + kvp.Key + ".xml";
                     // Update NUp feature name and Papertype feature options in PT file
                     ConfigureNUpForUPDPT(FileName);
                     ConfigurePapertypeUPDPT(FileName);
@@ -608,7 +604,7 @@ namespace IXVEVO.Driver.Tools.PowershellCmdProcessor
                     Server.Commit();
                     // Save the merged print ticket to file
                     PrintTicket ptDefault = Queue.DefaultPrintTicket;
-                    FilePathAfterPTChange = TempPath + @"\" + "IncomingPT_Default_New_" + kvp.Key.ToString() + ".xml";
+                    FilePathAfterPTChange = TempPath + @"\" + "IncomingPT_Default_New_" + kvp.Key + ".xml";
                     using (System.IO.FileStream ptFileStream = new System.IO.FileStream(FilePathAfterPTChange, System.IO.FileMode.Create))
                     {
                         ptDefault.SaveTo(ptFileStream);
@@ -692,13 +688,12 @@ namespace IXVEVO.Driver.Tools.PowershellCmdProcessor
             try
             {
                 XNamespace nsps = @"http://schemas.microsoft.com/windows/2003/08/printing/printschemaframework";
-                string JsonContent = File.ReadAllText(@jsonpath);
+                string JsonContent = File.ReadAllText(jsonpath);
                 var obj = JsonConvert.DeserializeObject<Dictionary<string, object>>(JsonContent);
                 var jsonFeatureList = JsonConvert.DeserializeObject<Dictionary<string, object>>(obj.ElementAt(0).Value.ToString());
                 // Load the defaultPT to iterate the list of features present in the incoming print ticket
                 XElement el = XElement.Load(defaultpt);
-                IEnumerable<XElement> results = from item in el.Descendants(nsps + "Feature")
-                                                select item;
+                IEnumerable<XElement> results = el.Descendants(nsps + "Feature");
                 foreach (XElement IncomingUserPT in results)
                 {
                     try
@@ -707,7 +702,7 @@ namespace IXVEVO.Driver.Tools.PowershellCmdProcessor
                         string IncomingFeatureName = IncomingUserPT.Attribute("name").Value;
                         // Features missing from the JSON leave outFeatureArray null and are
                         // skipped.
-                        bool exists = jsonFeatureList.TryGetValue(IncomingFeatureName, out object outFeatureArray);
+                        jsonFeatureList.TryGetValue(IncomingFeatureName, out object outFeatureArray);
                         if (outFeatureArray == null)
                             continue;
 
@@ -722,7 +717,6 @@ namespace IXVEVO.Driver.Tools.PowershellCmdProcessor
                                 if (outFeatureName.Equals(IncomingUserPTOption.Attribute("name").Value))
                                 {
                                     string name = (string)property.Value;
-                                    var tempDict = new Dictionary<string, string>();
                                     // Add throws when a second incoming feature maps to the same
                                     // output name. The inner catch then skips that feature, so the
                                     // first mapping found in document order wins.
@@ -750,8 +744,7 @@ namespace IXVEVO.Driver.Tools.PowershellCmdProcessor
         {
             XNamespace nsps = @"http://schemas.microsoft.com/windows/2003/08/printing/printschemaframework";
             XElement el = XElement.Load(PT);
-            IEnumerable<XElement> results = from item in el.Descendants(nsps + "Feature")
-                                            select item;
+            IEnumerable<XElement> results = el.Descendants(nsps + "Feature");
             foreach (XElement OutUserPT in results)
             {
                 string FeatureValue = null;

@@ -103,7 +103,7 @@ namespace IXVEVO.Driver.Tools.PowershellCmdProcessor
             catch (Exception e)
             {
                 // Only the exception message is logged, so the stack trace is lost.
-                logger.Error("",e.Message.ToString());
+                logger.Error("",e.Message);
                 return null;
             }
             finally
@@ -156,7 +156,7 @@ namespace IXVEVO.Driver.Tools.PowershellCmdProcessor
             }
             catch (Exception e)
             {
-                logger.Error("",e.Message.ToString());
+                logger.Error("",e.Message);
                 return null;
             }
             finally
