@@ -47,7 +47,7 @@ namespace IXVEVO.Driver.Tools.PrintManagementLib
             // per-type branches, so a repeated name is skipped.
             List<string> AppliedFeatures = new List<string>();
             // Nothing below runs when this returns null.
-            string PTFolderIncomingCfg = PrintTicketHelperObj.CreatePTFolder("InstallerPrintTickets");
+            string PTFolderIncomingCfg = PrintTicketHelperObj.CreatePTFolder(InstallerConstants.InstallerPTFolder);
             // Counts special-pages values. Together with SpecialPagesvalues it decides when the
             // group is complete.
             int inCounter = 0;
