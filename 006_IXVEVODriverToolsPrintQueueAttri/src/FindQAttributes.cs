@@ -18,7 +18,7 @@ namespace IXVEVO.Driver.Tools.PrintQueueAttributes
         public static List<string> DriverList;
 
         private List<PSObject> ValidPrinterList = new List<PSObject>();
-        private Collection<PSObject> PSObject = new Collection<PSObject>();
+        private Collection<PSObject> printers = new Collection<PSObject>();
         public static List<string> PSPrinterList = new List<string>();
 
         /// <summary>
@@ -48,14 +48,14 @@ namespace IXVEVO.Driver.Tools.PrintQueueAttributes
         public int FindQAttributesForHP() 
         {
             logger.Info("Getting All Printer Queues", nameof(FindQAttributesForHP), 55);
-            int retval = 100;
-            if (objPowershell.VExecute("Get-Printer", false, out PSObject))
+            int retval = InstallerConstants.errcodefail;
+            if (objPowershell.VExecute("Get-Printer", false, out printers))
             {
                 FindValidPrinterList();
                 if (ValidPrinterList.Count > 0)
                 {
                     FillDictionary();
-                    retval = 0;
+                    retval = InstallerConstants.errcodesucc;
                 }
             }
          
@@ -68,7 +68,7 @@ namespace IXVEVO.Driver.Tools.PrintQueueAttributes
             
             try
             {
-                foreach (PSObject o in PSObject)
+                foreach (PSObject o in printers)
                 {
                     string queueName = o.Properties["Name"]?.Value?.ToString();
                     // A queue qualifies only when both flags are set: the driver matches and is in
@@ -150,13 +150,12 @@ namespace IXVEVO.Driver.Tools.PrintQueueAttributes
                 foreach (PSObject o in ValidPrinterList)
                 {
                     Dictionary<string, string> PrinterPropertyDict = new Dictionary<string, string>();
-                    PrinterPropertyDict.Clear();
                     string strPrinterName = null;
                     foreach (PSPropertyInfo psItem in o.Properties)
                     {
                         if (string.Compare(psItem.Name, "DriverName") == 0 && psItem.Value != null)
                         {
-                            PrinterPropertyDict.Add(psItem.Name.ToString(), psItem.Value.ToString());
+                            PrinterPropertyDict.Add(psItem.Name, psItem.Value.ToString());
 
                             if (!DriverList.Contains(psItem.Value.ToString()))
                             {
@@ -176,7 +175,7 @@ namespace IXVEVO.Driver.Tools.PrintQueueAttributes
 
                         if (string.Compare(psItem.Name, "PortName") == 0 && psItem.Value != null)
                         {
-                            PrinterPropertyDict.Add(psItem.Name.ToString(), psItem.Value.ToString());
+                            PrinterPropertyDict.Add(psItem.Name, psItem.Value.ToString());
 
                             // Runs one extra Get-PrinterPort call for each queue; PortType is left
                             // out when the description does not match.
@@ -190,27 +189,27 @@ namespace IXVEVO.Driver.Tools.PrintQueueAttributes
 
                         if (string.Compare(psItem.Name, "Shared") == 0 && psItem.Value != null)
                         {
-                            PrinterPropertyDict.Add(psItem.Name.ToString(), psItem.Value.ToString());
+                            PrinterPropertyDict.Add(psItem.Name, psItem.Value.ToString());
 
                         }
                         if (string.Compare(psItem.Name, "ShareName") == 0 && psItem.Value != null)
                         {
-                            PrinterPropertyDict.Add(psItem.Name.ToString(), psItem.Value.ToString());
+                            PrinterPropertyDict.Add(psItem.Name, psItem.Value.ToString());
 
                         }
                         if (string.Compare(psItem.Name, "PrintProcessor") == 0 && psItem.Value != null)
                         {
-                            PrinterPropertyDict.Add(psItem.Name.ToString(), psItem.Value.ToString());
+                            PrinterPropertyDict.Add(psItem.Name, psItem.Value.ToString());
 
                         }
                         if (string.Compare(psItem.Name, "Comment") == 0 && psItem.Value != null)
                         {
-                            PrinterPropertyDict.Add(psItem.Name.ToString(), psItem.Value.ToString());
+                            PrinterPropertyDict.Add(psItem.Name, psItem.Value.ToString());
 
                         }
                         if ((string.Compare(psItem.Name, "Location") == 0) && psItem.Value != null)
                         {
-                            PrinterPropertyDict.Add(psItem.Name.ToString(), psItem.Value.ToString());
+                            PrinterPropertyDict.Add(psItem.Name, psItem.Value.ToString());
 
                         }
 

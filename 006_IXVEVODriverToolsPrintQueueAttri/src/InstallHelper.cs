@@ -15,7 +15,7 @@ namespace IXVEVO.Driver.Tools.PrintQueueAttributes
     public class InstallHelper
     {
         private List<string> Qlist = new List<string>();
-        Dictionary<string, List<PrinterSettings.Feature>> QeuuePreConfigFeatures;
+        Dictionary<string, List<PrinterSettings.Feature>> QueuePreConfigFeatures;
         PrintManagementLib.Options optionsInfo;
 
         public InstallHelper(PrintManagementLib.Options optionsInfo)
@@ -31,7 +31,7 @@ namespace IXVEVO.Driver.Tools.PrintQueueAttributes
 
             // 100 means failure and 0 means success. The value only becomes 0 when every step
             // succeeded.
-            int result = 100;
+            int result = InstallerConstants.errcodefail;
             Collection<PSObject> output = new Collection<PSObject>();
 
             //Load feature map before copy operation
@@ -39,14 +39,14 @@ namespace IXVEVO.Driver.Tools.PrintQueueAttributes
             FeatureMapper.loadFeatureMap();
             FeatureMapper.loadOptionMap();
 
-            bool skipSelectiveMighration = false;
+            bool skipSelectiveMigration = false;
             // With CSV input the queue set is taken as given and no prompt is shown.
             if (!csv)
             {
                 //Selective Migrtion : Select which queues to migrate
-                while (!skipSelectiveMighration)
+                while (!skipSelectiveMigration)
                 {
-                    skipSelectiveMighration = SelectiveMigraton();
+                    skipSelectiveMigration = SelectiveMigration();
                 }
             }
 
@@ -54,7 +54,7 @@ namespace IXVEVO.Driver.Tools.PrintQueueAttributes
             GetPreConfigSettings();
 
             //create print ticket folder
-            PrintTicketHelperObj.CreatePTFolder("MigrationPrintTickets");
+            PrintTicketHelperObj.CreatePTFolder(InstallerConstants.MigrationPTFolder);
             // Print tickets are cached while the old queues still exist, so they can be reapplied
             // to the replacement queues later.
             if (PrintTicketHelperObj.CachePTForQueue(FindQAttributes.PrinterDict))
@@ -75,7 +75,7 @@ namespace IXVEVO.Driver.Tools.PrintQueueAttributes
                     if (RemovePrinter() && SetPrinter() && PrintTicketHelperObj.ApplyPTOnQueue(FindQAttributes.PrinterDict))
                     {
                         ApplyPreConfigSettings();
-                        result = 0;
+                        result = InstallerConstants.errcodesucc;
                     }
                 }
             }
@@ -93,31 +93,31 @@ namespace IXVEVO.Driver.Tools.PrintQueueAttributes
         {
             logger.Info("Initializing Export of printer Queues.", "InitializeExport", 113);
 
-            int result = 100;
+            int result = InstallerConstants.errcodefail;
 
             UPDTOChallisMapper.loadFeatureMap();
 
             //Selective Migrtion : Select which queues to migrate
-            bool skipSelectiveMighration = false;
-            while (!skipSelectiveMighration)
+            bool skipSelectiveMigration = false;
+            while (!skipSelectiveMigration)
             {
-                skipSelectiveMighration = SelectiveMigraton();
+                skipSelectiveMigration = SelectiveMigration();
             }
             //Find any Pre-Config Print settings for selected Queues and write them in XML file.
             GetPreConfigSettings();
             XMLHelper objXMLHelper = new XMLHelper();
             // The XML file is written only when at least one selected queue had pre-config
             // features.
-            if (QeuuePreConfigFeatures.Count != 0)
-            { objXMLHelper.WritePreConfigFeaturesToXML(QeuuePreConfigFeatures); }
+            if (QueuePreConfigFeatures.Count != 0)
+            { objXMLHelper.WritePreConfigFeaturesToXML(QueuePreConfigFeatures); }
 
             // Export and import keep the print-ticket folder in the working directory, so the
             // exported tickets can be carried to another machine.
             PrintTicketHelperObj.InCurrentDirectory = true;
-            PrintTicketHelperObj.CreatePTFolder("MigrationPrintTickets");
+            PrintTicketHelperObj.CreatePTFolder(InstallerConstants.MigrationPTFolder);
             if (PrintTicketHelperObj.CachePTForQueue(FindQAttributes.PrinterDict))
             {
-                result = 0;
+                result = InstallerConstants.errcodesucc;
             }
             UPDTOChallisMapper.ClearMap();
             return result;
@@ -129,7 +129,7 @@ namespace IXVEVO.Driver.Tools.PrintQueueAttributes
             logger.Info("Initializing Import of printer Queues.", "InitializeImportInstall", 150);
 
             Console.WriteLine("Importing all Print Queues and settings to this machine...");
-            int result = 100;
+            int result = InstallerConstants.errcodefail;
 
             FeatureMapper.loadFeatureMap();
             FeatureMapper.loadOptionMap();
@@ -137,7 +137,7 @@ namespace IXVEVO.Driver.Tools.PrintQueueAttributes
             XMLHelper objXMLHelper = new XMLHelper();
             // On import, the pre-config features come from the XML file written by
             // InitializeExport instead of the registry.
-            QeuuePreConfigFeatures = objXMLHelper.FindPreConfigFeaturesFromXML();
+            QueuePreConfigFeatures = objXMLHelper.FindPreConfigFeaturesFromXML();
             PrintTicketHelperObj.InCurrentDirectory = true;
 
             // Import installs queues directly under their final flow without removing anything.
@@ -145,7 +145,7 @@ namespace IXVEVO.Driver.Tools.PrintQueueAttributes
             if (InstallPrinter(true) && SetPrinter() && PrintTicketHelperObj.ApplyPTOnQueue(FindQAttributes.PrinterDict))
             {
                 ApplyPreConfigSettings();
-                result = 0;
+                result = InstallerConstants.errcodesucc;
             }
             FeatureMapper.featureMap.Clear();
             FeatureMapper.optionMap.Clear();
@@ -159,7 +159,7 @@ namespace IXVEVO.Driver.Tools.PrintQueueAttributes
             Console.WriteLine("Collecting all Pre-Config features for selected queues...");
             logger.Info("Collecting all Pre-Config features from Registry", "GetPreConfigSettings", 186);
 
-            QeuuePreConfigFeatures = new Dictionary<string, List<PrinterSettings.Feature>>();
+            QueuePreConfigFeatures = new Dictionary<string, List<PrinterSettings.Feature>>();
 
             foreach (var printer in FindQAttributes.PrinterDict)
             {
@@ -167,14 +167,14 @@ namespace IXVEVO.Driver.Tools.PrintQueueAttributes
 
                 // Only queues that actually have pre-config features get an entry, so later code
                 // can treat a missing key as "nothing to apply".
-                preConfigObj.FindAllPreConfigFeatures(printer.Key.ToString());
+                preConfigObj.FindAllPreConfigFeatures(printer.Key);
                 if (preConfigObj.PreConfigFeatures.Count() != 0)
                 {
-                    QeuuePreConfigFeatures.Add(printer.Key.ToString(), preConfigObj.PreConfigFeatures);
+                    QueuePreConfigFeatures.Add(printer.Key, preConfigObj.PreConfigFeatures);
                 }
             }
 
-            if (QeuuePreConfigFeatures.Count == 0)
+            if (QueuePreConfigFeatures.Count == 0)
             {
                 Console.WriteLine("No Pre-Config settings found for any queue.");
                 logger.Info("No Pre-Config settings found for any queue.", "GetPreConfigSettings", 203);
@@ -184,12 +184,12 @@ namespace IXVEVO.Driver.Tools.PrintQueueAttributes
 
         public void ApplyPreConfigSettings()
         {
-            if (QeuuePreConfigFeatures.Count != 0)
+            if (QueuePreConfigFeatures.Count != 0)
             {
-                foreach (var Qfeatures in QeuuePreConfigFeatures)
+                foreach (var Qfeatures in QueuePreConfigFeatures)
                 {
-                    Console.WriteLine("Applying Pre-config print settings for Queue: " + Qfeatures.Key.ToString());
-                    logger.Info("Applying Pre-config print settings for Queue: " + Qfeatures.Key.ToString(),"ApplyPreConfigSettings", 213);
+                    Console.WriteLine("Applying Pre-config print settings for Queue: " + Qfeatures.Key);
+                    logger.Info("Applying Pre-config print settings for Queue: " + Qfeatures.Key,"ApplyPreConfigSettings", 213);
 
                     List<PrinterSettings.Feature> PrintingSettings = new List<PrinterSettings.Feature>();
                     List<PrinterSettings.Feature> LockOnfeatures = new List<PrinterSettings.Feature>();
@@ -218,21 +218,21 @@ namespace IXVEVO.Driver.Tools.PrintQueueAttributes
                     Console.SetOut(System.IO.TextWriter.Null);
                     // Settings are applied only after the queue reports a usable print contract. A
                     // timeout still counts as ready.
-                    if (WaitForPrintContract(Qfeatures.Key.ToString()))
+                    if (WaitForPrintContract(Qfeatures.Key))
                     {
                         PrintManagementLib.PowerShellCommandGenerator objPowerShellCommandGenerator = new PrintManagementLib.PowerShellCommandGenerator();
 
                         if (physicalFeatures.Count != 0)
                         {
-                            objPowerShellCommandGenerator.ApplyPhysicalSettings(physicalFeatures, Qfeatures.Key.ToString(), null);
+                            objPowerShellCommandGenerator.ApplyPhysicalSettings(physicalFeatures, Qfeatures.Key, null);
                         }
                         if (PrintingSettings.Count != 0)
                         {
-                            objPowerShellCommandGenerator.ApplyPrintingSettings(PrintingSettings, LockOnfeatures, Qfeatures.Key.ToString());
+                            objPowerShellCommandGenerator.ApplyPrintingSettings(PrintingSettings, LockOnfeatures, Qfeatures.Key);
                         }
                         if (LockOnfeatures.Count != 0)
                         {
-                            objPowerShellCommandGenerator.ApplyLockOnFeatures(LockOnfeatures, Qfeatures.Key.ToString());
+                            objPowerShellCommandGenerator.ApplyLockOnFeatures(LockOnfeatures, Qfeatures.Key);
                         }
                     }
                     Console.SetOut(orig_stdout);
@@ -316,7 +316,7 @@ namespace IXVEVO.Driver.Tools.PrintQueueAttributes
                     // The install arguments are parsed into a fresh Options object for each queue.
                     // InstallState stays false when the arguments are rejected.
                     op.VPopulateOptionsInfo(cmdargs.ToArray(), true);
-                    if (op.InstallState == true)
+                    if (op.InstallState)
                     {
                         // A generator that already exists before the loop is reused. Once this
                         // method has created one itself, isFirstInstall stays true, so a new
@@ -324,7 +324,6 @@ namespace IXVEVO.Driver.Tools.PrintQueueAttributes
                         if (this.PowerShellCommandGenerator == null || isFirstInstall)
                         {
                             isFirstInstall = true;
-                            PowerShellCommandGenerator = null;
                             this.PowerShellCommandGenerator = new PrintManagementLib.PowerShellCommandGenerator(op);
                         }
 
@@ -332,7 +331,7 @@ namespace IXVEVO.Driver.Tools.PrintQueueAttributes
                         int result = PowerShellCommandGenerator.ProcessTheInstallation(true);
                         // ProcessTheInstallation reports failure as 100, the same code these
                         // Initialize methods return. Any failing queue aborts the whole install.
-                        if (result == 100)
+                        if (result == InstallerConstants.errcodefail)
                         {
                             Console.SetOut(orig_stdout);
                             Console.WriteLine("Error Occurred during Installtion" + Environment.NewLine + "Migration Aborted!");
@@ -372,11 +371,11 @@ namespace IXVEVO.Driver.Tools.PrintQueueAttributes
             {
                 // Queue names are embedded in double-quoted PowerShell strings, so they must be
                 // escaped.
-                string cmdremove = "Remove-Printer -Name \"" + EscapePsString(printer.Key.ToString()) + "\"";
+                string cmdremove = "Remove-Printer -Name \"" + EscapePsString(printer.Key) + "\"";
                 Collection<PSObject> result = new Collection<PSObject>();
-                Console.WriteLine(ResourceStrings.ResourceManager.GetString("Removeprn") + printer.Key.ToString());
+                Console.WriteLine(ResourceStrings.ResourceManager.GetString("Removeprn") + printer.Key);
                 output = objPowershell.VExecute(cmdremove, false, out result);
-                if (output == true)
+                if (output)
                 {
                     Console.WriteLine(ResourceStrings.ResourceManager.GetString("Success"));
                 }
@@ -393,9 +392,9 @@ namespace IXVEVO.Driver.Tools.PrintQueueAttributes
             {
                 string cmdremove = "Remove-PrinterDriver -Name \"" + EscapePsString(drivername) + "\"";
                 Collection<PSObject> result = new Collection<PSObject>();
-                Console.WriteLine(ResourceStrings.ResourceManager.GetString("Removedrv") + drivername.ToString());
+                Console.WriteLine(ResourceStrings.ResourceManager.GetString("Removedrv") + drivername);
                 output = objPowershell.VExecute(cmdremove, false, out result);
-                if (output == true)
+                if (output)
                 {
                     Console.WriteLine(ResourceStrings.ResourceManager.GetString("Success"));
                 }
@@ -420,7 +419,7 @@ namespace IXVEVO.Driver.Tools.PrintQueueAttributes
             {
                 // The position in Qlist pairs each queue with the temporary name it was installed
                 // under. count advances only after that queue has been fully handled.
-                string tempqname = Qlist.ElementAt<string>(count).ToString();
+                string tempqname = Qlist[count];
                 string printerport = string.Empty;
                 string sharename = string.Empty;
                 string cmdrename = string.Empty;
@@ -429,18 +428,18 @@ namespace IXVEVO.Driver.Tools.PrintQueueAttributes
                 string cmdcomment = string.Empty;
                 string cmdlocation = string.Empty;
                 bool isShared;
-                Console.WriteLine(ResourceStrings.ResourceManager.GetString("ApplyProp") + printer.Key.ToString());
+                Console.WriteLine(ResourceStrings.ResourceManager.GetString("ApplyProp") + printer.Key);
 
                 //Rename printer
-                cmdrename = "Rename-Printer -Name " + tempqname + " -NewName \"" + EscapePsString(printer.Key.ToString()) + "\"";
+                cmdrename = "Rename-Printer -Name " + tempqname + " -NewName \"" + EscapePsString(printer.Key) + "\"";
                 bool output = objPowershell.VExecute(cmdrename, false, out result);
-                if (output == true)
+                if (output)
                 {
                     logger.Info("Renamed Printer.", "SetPrinter", 437);
                 }
                 else
                 {
-                    Console.WriteLine(ResourceStrings.ResourceManager.GetString("ErrorRename") + printer.Key.ToString());
+                    Console.WriteLine(ResourceStrings.ResourceManager.GetString("ErrorRename") + printer.Key);
                     logger.Error("Error Renaming Printer", "SetPrinter", 442);
                     return false;
                 }
@@ -449,28 +448,28 @@ namespace IXVEVO.Driver.Tools.PrintQueueAttributes
                 foreach (KeyValuePair<string, string> propertyAndVal in printer.Value)
                 {
 
-                    if (string.Compare(propertyAndVal.Key.ToString(), "PortName") == 0)
+                    if (string.Compare(propertyAndVal.Key, "PortName") == 0)
                     {
-                        printerport = propertyAndVal.Value.ToString();
+                        printerport = propertyAndVal.Value;
                     }
-                    if (string.Compare(propertyAndVal.Key.ToString(), "Shared") == 0)
+                    if (string.Compare(propertyAndVal.Key, "Shared") == 0)
                     {
-                        printersharedstate = propertyAndVal.Value.ToString();
+                        printersharedstate = propertyAndVal.Value;
                     }
-                    if (string.Compare(propertyAndVal.Key.ToString(), "ShareName") == 0)
+                    if (string.Compare(propertyAndVal.Key, "ShareName") == 0)
                     {
-                        sharename = propertyAndVal.Value.ToString();
+                        sharename = propertyAndVal.Value;
                     }
-                    if (string.Compare(propertyAndVal.Key.ToString(), "Comment") == 0)
+                    if (string.Compare(propertyAndVal.Key, "Comment") == 0)
                     {
-                        cmdcomment = propertyAndVal.Value.ToString();
+                        cmdcomment = propertyAndVal.Value;
                     }
-                    if (string.Compare(propertyAndVal.Key.ToString(), "Location") == 0)
+                    if (string.Compare(propertyAndVal.Key, "Location") == 0)
                     {
-                        cmdlocation = propertyAndVal.Value.ToString();
+                        cmdlocation = propertyAndVal.Value;
                     }
                 }
-                cmdSetprinter = "Set-Printer -Name \"" + EscapePsString(printer.Key.ToString()) + "\"";
+                cmdSetprinter = "Set-Printer -Name \"" + EscapePsString(printer.Key) + "\"";
                 if (!string.IsNullOrEmpty(printerport))
                 {
                     cmdSetprinter = cmdSetprinter + " -PortName \"" + EscapePsString(printerport) + "\"";
@@ -499,9 +498,9 @@ namespace IXVEVO.Driver.Tools.PrintQueueAttributes
 
                 // Queues recorded as PostScript get their page description language restored
                 // through a device property. Failure here is logged but does not abort.
-                if (FindQAttributes.PSPrinterList.Contains(printer.Key.ToString()))
+                if (FindQAttributes.PSPrinterList.Contains(printer.Key))
                 {
-                    String command = PowerShellCommandGenerator.CreateSetPropertyCommand(printer.Key.ToString(), "UserDefinedPDL", "Product_PS");
+                    String command = PowerShellCommandGenerator.CreateSetPropertyCommand(printer.Key, "UserDefinedPDL", "Product_PS");
 
                     if (objPowershell.VExecute(command, false, out result))
                     {
@@ -515,13 +514,13 @@ namespace IXVEVO.Driver.Tools.PrintQueueAttributes
                     }
                 }
 
-                if (output == true)
+                if (output)
                 {
                     logger.Info("Done Setting Printer Queue Properties.", "SetPrinter", 501);
                 }
                 else
                 {
-                    Console.WriteLine(ResourceStrings.ResourceManager.GetString("ErrorSetprn") + printer.Key.ToString());
+                    Console.WriteLine(ResourceStrings.ResourceManager.GetString("ErrorSetprn") + printer.Key);
                     logger.Error("Error Setting Printer Queue Properties.", "SetPrinter", 506);
 
                     return false;
@@ -529,16 +528,16 @@ namespace IXVEVO.Driver.Tools.PrintQueueAttributes
                 count = count + 1;
                 // The configuration update runs only for queues whose properties were set
                 // successfully.
-                objUpdate.updateConfiguration(printer.Key.ToString());
+                objUpdate.updateConfiguration(printer.Key);
             }
             logger.Info("Setting Printer Properties Completed.", "SetPrinter", 514);
             return true;
         }
 
 
-        public bool SelectiveMigraton()
+        public bool SelectiveMigration()
         {
-            logger.Info("Selective Migration Started", "SelectiveMigraton", 528);
+            logger.Info("Selective Migration Started", "SelectiveMigration", 528);
             Dictionary<int, string> QDictList = new Dictionary<int, string>();
             List<int> SelectedQList = new List<int>();
 
@@ -581,7 +580,7 @@ namespace IXVEVO.Driver.Tools.PrintQueueAttributes
                             else
                             {
                                 Console.WriteLine("Queue numbers out of range..try again");
-                                logger.Error("Some Input Queue numbers out of range..try again", "SelectiveMigraton", 572);
+                                logger.Error("Some Input Queue numbers out of range..try again", "SelectiveMigration", 572);
                                 return false;
                             }
                         }
@@ -605,7 +604,7 @@ namespace IXVEVO.Driver.Tools.PrintQueueAttributes
                                     else
                                     {
                                         Console.WriteLine("Queue numbers out of range..try with valid numbers.");
-                                        logger.Error("Queue numbers out of range..try with valid numbers.", "SelectiveMigraton", 594);
+                                        logger.Error("Queue numbers out of range..try with valid numbers.", "SelectiveMigration", 594);
                                         return false;
                                     }
                                 }
@@ -613,14 +612,14 @@ namespace IXVEVO.Driver.Tools.PrintQueueAttributes
                             else
                             {
                                 Console.WriteLine("Range entered in wrong order..try again");
-                                logger.Error("Range entered in wrong order.", "SelectiveMigraton", 602);
+                                logger.Error("Range entered in wrong order.", "SelectiveMigration", 602);
                                 return false;
                             }
                         }
                         else
                         {
                             Console.WriteLine("Invalid Input Format");
-                            logger.Error("Invalid Input Format.", "SelectiveMigraton", 609);
+                            logger.Error("Invalid Input Format.", "SelectiveMigration", 609);
                             return false;
                         }
                     }
@@ -636,14 +635,14 @@ namespace IXVEVO.Driver.Tools.PrintQueueAttributes
                             else
                             {
                                 Console.WriteLine("Queue numbers out of range..try again");
-                                logger.Error("Queue numbers out of range", "SelectiveMigraton", 623);
+                                logger.Error("Queue numbers out of range", "SelectiveMigration", 623);
                                 return false;
                             }
                         }
                         else
                         {
                             Console.WriteLine("Invalid Input..try again");
-                            logger.Error("Invalid input..try again", "SelectiveMigraton", 630);
+                            logger.Error("Invalid input..try again", "SelectiveMigration", 630);
                             return false;
                         }
                     }
@@ -651,14 +650,14 @@ namespace IXVEVO.Driver.Tools.PrintQueueAttributes
                 catch
                 {
                     Console.WriteLine("Invalid Input format or Nothing entered.");
-                    logger.Error("Invalid Input format.", "SelectiveMigraton", 639);
+                    logger.Error("Invalid Input format.", "SelectiveMigration", 639);
                     return false;
                 }
             }
             else
             {
                 Console.WriteLine("You have Selected To Migrate all queues.");
-                logger.Info("User has Selected To Migrate all queues.", "SelectiveMigraton", 647);
+                logger.Info("User has Selected To Migrate all queues.", "SelectiveMigration", 647);
                 for (int index = 0; index < FindQAttributes.PrinterDict.Count; index++)
                 {
                     SelectedQList.Add(index + 1);
@@ -714,7 +713,7 @@ namespace IXVEVO.Driver.Tools.PrintQueueAttributes
                 Stopwatch timer = new Stopwatch();
                 logger.Info("Stopwatch started.", "WaitForPrintContract", 707);
                 timer.Start();
-                while (retVal == false)
+                while (!retVal)
                 {
                     // Polling gives up after one minute of elapsed time and returns true, so
                     // settings are still attempted on a slow device.

@@ -13,13 +13,13 @@ namespace IXVEVO.Driver.Tools.PrintQueueAttributes
     /// </summary>
     internal class PreConfigSettings
     {
-        public List<IXVEVO.Driver.Tools.PrinterSettings.Feature> PreConfigFeatures { get; set; }
+        public List<Feature> PreConfigFeatures { get; set; }
         private  string[] LockItems = null;
         public IRegistryWrapper RegistryWrapper;
 
         public PreConfigSettings()
         {
-            PreConfigFeatures = new List<IXVEVO.Driver.Tools.PrinterSettings.Feature>();
+            PreConfigFeatures = new List<Feature>();
             RegistryWrapper = new RegistryWrapper();
         }
 

@@ -57,8 +57,8 @@ namespace IXVEVO.Driver.Tools.PrintQueueAttributes
             // Several source features share one option table with a different target feature name.
             // Here StaplingUnit_PC reuses StaplingOptionMap, which is why that table mixes staple
             // positions with unit configuration values such as "1StapleUnit_PC".
-            FeatureAndOption stapling1 = new FeatureAndOption("StaplingUnit", StaplingOptionMap);
-            UPDFeatureMap.Add("StaplingUnit_PC", stapling1);
+            FeatureAndOption staplingUnit = new FeatureAndOption("StaplingUnit", StaplingOptionMap);
+            UPDFeatureMap.Add("StaplingUnit_PC", staplingUnit);
 
             // PaperSizeOptionMap is never filled by loadOptionMap, so any lookup of a paper size
             // option in this feature finds no entry.
@@ -68,24 +68,24 @@ namespace IXVEVO.Driver.Tools.PrintQueueAttributes
             FeatureAndOption punching = new FeatureAndOption("Punching", PunchingOptionMap);
             UPDFeatureMap.Add("Punching", punching);
 
-            FeatureAndOption punching1 = new FeatureAndOption("PunchUnit", PunchingOptionMap);
-            UPDFeatureMap.Add("HPPunchUnitType", punching1);
+            FeatureAndOption punchUnit = new FeatureAndOption("PunchUnit", PunchingOptionMap);
+            UPDFeatureMap.Add("HPPunchUnitType", punchUnit);
 
             FeatureAndOption outputBin = new FeatureAndOption("OutputBin", OutputBinOptionMap);
             UPDFeatureMap.Add("OutputBin", outputBin);
 
-            FeatureAndOption outputBin1 = new FeatureAndOption("OptionalOutputBin", OutputBinOptionMap);
-            UPDFeatureMap.Add("PCOptionalOutputBin", outputBin1);
+            FeatureAndOption optionalOutputBin = new FeatureAndOption("OptionalOutputBin", OutputBinOptionMap);
+            UPDFeatureMap.Add("PCOptionalOutputBin", optionalOutputBin);
 
 
             FeatureAndOption fold = new FeatureAndOption("Fold", FoldOptionMap);
             UPDFeatureMap.Add("PCFolding", fold);
 
-            FeatureAndOption fold1 = new FeatureAndOption("CFoldUnit", FoldOptionMap);
-            UPDFeatureMap.Add("PCCFoldUnit", fold1);
+            FeatureAndOption cFoldUnit = new FeatureAndOption("CFoldUnit", FoldOptionMap);
+            UPDFeatureMap.Add("PCCFoldUnit", cFoldUnit);
 
-            FeatureAndOption fold2 = new FeatureAndOption("VFoldUnit", FoldOptionMap);
-            UPDFeatureMap.Add("PCVFoldUnit", fold2);
+            FeatureAndOption vFoldUnit = new FeatureAndOption("VFoldUnit", FoldOptionMap);
+            UPDFeatureMap.Add("PCVFoldUnit", vFoldUnit);
 
             FeatureAndOption inputBin = new FeatureAndOption("InputBin", InputBinOptionMap);
             UPDFeatureMap.Add("InputBin", inputBin);
@@ -110,11 +110,11 @@ namespace IXVEVO.Driver.Tools.PrintQueueAttributes
             // PrintColorAsGray and DynamicRender share ColorModeOptionMap. The first uses the TRUE
             // and FALSE keys, and the second uses the device keys, so both key sets live in one
             // table.
-            FeatureAndOption colorMode1 = new FeatureAndOption("ColorMode", ColorModeOptionMap);
-            UPDFeatureMap.Add("PrintColorAsGray", colorMode1);
+            FeatureAndOption colorMode = new FeatureAndOption("ColorMode", ColorModeOptionMap);
+            UPDFeatureMap.Add("PrintColorAsGray", colorMode);
 
-            FeatureAndOption colorMode2 = new FeatureAndOption("ColorModeDeviceSettings", ColorModeOptionMap);
-            UPDFeatureMap.Add("DynamicRender", colorMode2);
+            FeatureAndOption colorModeDeviceSettings = new FeatureAndOption("ColorModeDeviceSettings", ColorModeOptionMap);
+            UPDFeatureMap.Add("DynamicRender", colorModeDeviceSettings);
 
             // EconoMode targets the same feature name, "PrintQuality", as PrintQualityGroup but
             // uses its own table. Two source features can therefore yield values for one target
@@ -138,12 +138,12 @@ namespace IXVEVO.Driver.Tools.PrintQueueAttributes
 
 
 
-            FeatureAndOption jobRetentionModeChoice2 = new FeatureAndOption("SecurePrinting", JobStorageAndSecurePrintingOptionMap);
-            UPDFeatureMap.Add("SecurePrinting", jobRetentionModeChoice2);
+            FeatureAndOption securePrinting = new FeatureAndOption("SecurePrinting", JobStorageAndSecurePrintingOptionMap);
+            UPDFeatureMap.Add("SecurePrinting", securePrinting);
 
             // The target name embeds a sub-choice, and the source key is just "PIN".
-            FeatureAndOption jobRetentionModeChoice3 = new FeatureAndOption("JobRetentionModeChoice_PINtoPrintType_PIN", JobStorageAndSecurePrintingOptionMap);
-            UPDFeatureMap.Add("PIN", jobRetentionModeChoice3);
+            FeatureAndOption pinToPrint = new FeatureAndOption("JobRetentionModeChoice_PINtoPrintType_PIN", JobStorageAndSecurePrintingOptionMap);
+            UPDFeatureMap.Add("PIN", pinToPrint);
 
 
 

@@ -48,13 +48,13 @@ namespace IXVEVO.Driver.Tools.PrintQueueAttributes
             if (SetXMLPath())
             {
                 // Check for the file.
-                if (File.Exists(FileName) == true)
+                if (File.Exists(FileName))
                 {
                     // load the file.
                     try
                     {
                         XDocument document = XDocument.Load(FileName);
-                        var queues = from EachQueue in document.Root.Elements() select EachQueue;
+                        var queues = document.Root.Elements();
 
                         // Reading the XML file and loading it to the Dictionary.
                         foreach (XElement queue in queues)
@@ -96,7 +96,7 @@ namespace IXVEVO.Driver.Tools.PrintQueueAttributes
         public bool WriteQAttributesToXML()
         {
             logger.Info("Writing Queue Attributes to QAttributes.xml file.", "WriteQAttributesToXML");
-            if (SetXMLPath() == true)
+            if (SetXMLPath())
             {
                 try
                 {
@@ -104,18 +104,18 @@ namespace IXVEVO.Driver.Tools.PrintQueueAttributes
 
 
                     // Make an XML structure based on the Queue attributes.
-                    foreach (var tempDict in FindQAttributes.PrinterDict)
+                    foreach (var queueEntry in FindQAttributes.PrinterDict)
                     {
-                        xelement.Add(new XElement("QueueName", new XAttribute("Value", tempDict.Key)));
+                        xelement.Add(new XElement("QueueName", new XAttribute("Value", queueEntry.Key)));
                         // Dictionary keys are unique, so the only element with this Value is the
                         // one just added above.
-                        var targetDict = xelement.Elements("QueueName").Where(queue => queue.Attribute("Value").Value == tempDict.Key).First();
+                        var queueElement = xelement.Elements("QueueName").Where(queue => queue.Attribute("Value").Value == queueEntry.Key).First();
 
                         //Add the attributes of every queue to the structure.
                         string portName = string.Empty;
                         // If the queue has no PortName entry, TryGetValue leaves portName null.
                         // The path then ends at the Ports key itself.
-                        tempDict.Value.TryGetValue("PortName", out portName);
+                        queueEntry.Value.TryGetValue("PortName", out portName);
                         string hostNameregPath = @"SYSTEM\ControlSet001\Control\Print\Monitors\Standard TCP/IP Port\Ports\" + portName;
                         // The HostName stored under the port's registry key is taken as the
                         // queue's network address.
@@ -123,12 +123,12 @@ namespace IXVEVO.Driver.Tools.PrintQueueAttributes
                         // This writes into the shared FindQAttributes.PrinterDict entry, not a
                         // copy. If that entry already holds an IPAddress key, Add throws, the
                         // catch runs and the method returns false.
-                        tempDict.Value.Add("PortAddress", IPAddress);
-                        foreach (var valueDict in tempDict.Value)
+                        queueEntry.Value.Add("PortAddress", IPAddress);
+                        foreach (var attribute in queueEntry.Value)
                         {
                             // Each attribute key becomes an element name. A key that is not a
                             // valid XML name throws here, and nothing is written to the file.
-                            targetDict.Add(new XElement(valueDict.Key, valueDict.Value));
+                            queueElement.Add(new XElement(attribute.Key, attribute.Value));
                         }
                     }
 
@@ -147,7 +147,7 @@ namespace IXVEVO.Driver.Tools.PrintQueueAttributes
                 catch (Exception ex)
                 {
                     Console.WriteLine("Error in writing QAttributes to XML file.");
-                    logger.Fatal("Error in writing QAttributes to XML file.", ex.Message.ToString());
+                    logger.Fatal("Error in writing QAttributes to XML file.", ex.Message);
                 }
             }
             return false;
@@ -159,19 +159,19 @@ namespace IXVEVO.Driver.Tools.PrintQueueAttributes
         /// <returns>A Dictionary of 'Queue name' and its feature details</returns>
         public Dictionary<string, List<Feature>> FindPreConfigFeaturesFromXML()
         {
-            logger.Info("Creating the QeuuePreConfigFeatures Dictionary from the PreConfig.xml file", "FindPreConfigFeaturesFromXML");
-            Dictionary<string, List<Feature>> QeuuePreConfigFeatures = new Dictionary<string, List<Feature>>();
+            logger.Info("Creating the QueuePreConfigFeatures Dictionary from the PreConfig.xml file", "FindPreConfigFeaturesFromXML");
+            Dictionary<string, List<Feature>> QueuePreConfigFeatures = new Dictionary<string, List<Feature>>();
 
-            if (SetXMLPath() == true)
+            if (SetXMLPath())
             {
                 // A missing PreConfig.xml is not an error here. The result is simply an empty
                 // dictionary.
-                if (File.Exists(PreConfigFileName) == true)
+                if (File.Exists(PreConfigFileName))
                 {
                     try
                     {
                         XDocument document = XDocument.Load(PreConfigFileName);
-                        var queues = from queue in document.Root.Elements() select queue;
+                        var queues = document.Root.Elements();
 
                         // Reading the XML file and loading it to the Dictionary.
                         foreach (XElement queue in queues)
@@ -179,26 +179,26 @@ namespace IXVEVO.Driver.Tools.PrintQueueAttributes
                             List<Feature> features = new List<Feature>();
 
                             //get feature names
-                            var features1 = from EachFeature in queue.Elements() select EachFeature;
-                            foreach (XElement eachFeature in features1)
+                            var featureElements = queue.Elements();
+                            foreach (XElement eachFeature in featureElements)
                             {
                                 Feature feature = new Feature();
                                 feature.FeatureName = eachFeature.Attribute("Value").Value;
                                 // First throws if a feature lacks CurrentOption, FeatureType or
                                 // IsLocked. Queues read before that point stay in the returned
                                 // dictionary.
-                                feature.CurrentOption = (from eachfeatureattribute in eachFeature.Elements("CurrentOption") select eachfeatureattribute).First().Value;
-                                feature.FeatureType = (from eachfeatureattribute in eachFeature.Elements("FeatureType") select eachfeatureattribute).First().Value;
+                                feature.CurrentOption = eachFeature.Elements("CurrentOption").First().Value;
+                                feature.FeatureType = eachFeature.Elements("FeatureType").First().Value;
                                 // IsLocked must be an integer string, as written by
                                 // WritePreConfigFeaturesToXML. Anything else throws
                                 // FormatException and ends the read.
-                                feature.IsLocked = int.Parse((from eachfeatureattribute in eachFeature.Elements("IsLocked") select eachfeatureattribute).First().Value);
+                                feature.IsLocked = int.Parse(eachFeature.Elements("IsLocked").First().Value);
                                 features.Add(feature);
                             }
 
                             // A repeated queue Value makes Add throw. The read stops there and
                             // keeps only the queues added before it.
-                            QeuuePreConfigFeatures.Add(queue.Attribute("Value").Value, features);
+                            QueuePreConfigFeatures.Add(queue.Attribute("Value").Value, features);
                         }
                     }
                     catch (Exception ex)
@@ -209,43 +209,43 @@ namespace IXVEVO.Driver.Tools.PrintQueueAttributes
                 }
             }
             // On any parse error this still returns whatever was loaded so far, never null.
-            return QeuuePreConfigFeatures;
+            return QueuePreConfigFeatures;
         }
 
 
         /// <summary>
         /// WritePreConfigFeaturesToXML - Writes into PreConfig.xml file
         /// </summary>
-        /// <param name="QeuuePreConfigFeatures">Dictionary of queue name and its features</param>
+        /// <param name="QueuePreConfigFeatures">Dictionary of queue name and its features</param>
         /// <returns>bool - pass or fail</returns>
-        public bool WritePreConfigFeaturesToXML(Dictionary<string, List<Feature>> QeuuePreConfigFeatures)
+        public bool WritePreConfigFeaturesToXML(Dictionary<string, List<Feature>> QueuePreConfigFeatures)
         {
             logger.Info("Writing Pre-Config features for each queue to PreConfig.xml file.", "WritePreConfigFeaturesToXML");
-            if (SetXMLPath() == true)
+            if (SetXMLPath())
             {
                 try
                 {
                     XElement xelement = new XElement("PreConfigFeatures");
                     // Make an XML structure based on the queue's preconfig features.
-                    foreach (var tempDict in QeuuePreConfigFeatures)
+                    foreach (var queueEntry in QueuePreConfigFeatures)
                     {
-                        xelement.Add(new XElement("QueueName", new XAttribute("Value", tempDict.Key)));
+                        xelement.Add(new XElement("QueueName", new XAttribute("Value", queueEntry.Key)));
                         // Queue names are dictionary keys, so this finds exactly the element added
                         // on the line above.
-                        var targetDict = xelement.Elements("QueueName").Where(queue => queue.Attribute("Value").Value == tempDict.Key).First();
+                        var queueElement = xelement.Elements("QueueName").Where(queue => queue.Attribute("Value").Value == queueEntry.Key).First();
                         //Add the feature names of every queue to the structure.
-                        foreach (var valueDict in tempDict.Value)
+                        foreach (var feature in queueEntry.Value)
                         {
-                            targetDict.Add(new XElement("FeatureName", new XAttribute("Value", valueDict.FeatureName)));
+                            queueElement.Add(new XElement("FeatureName", new XAttribute("Value", feature.FeatureName)));
                             // If two features in one queue share a name, First returns the earlier
                             // element. The later feature's values are then appended to that
                             // earlier element.
-                            var eachfeature = targetDict.Elements("FeatureName").Where(queue => queue.Attribute("Value").Value == valueDict.FeatureName).First();
-                            eachfeature.Add(new XElement("CurrentOption", valueDict.CurrentOption));
-                            eachfeature.Add(new XElement("FeatureType", valueDict.FeatureType));
+                            var eachfeature = queueElement.Elements("FeatureName").Where(queue => queue.Attribute("Value").Value == feature.FeatureName).First();
+                            eachfeature.Add(new XElement("CurrentOption", feature.CurrentOption));
+                            eachfeature.Add(new XElement("FeatureType", feature.FeatureType));
                             // IsLocked is written as its integer text, for example 1, which
                             // int.Parse reads back.
-                            eachfeature.Add(new XElement("IsLocked", valueDict.IsLocked));
+                            eachfeature.Add(new XElement("IsLocked", feature.IsLocked));
                         }
                     }
 
@@ -264,7 +264,7 @@ namespace IXVEVO.Driver.Tools.PrintQueueAttributes
                 catch (Exception ex)
                 {
                     Console.WriteLine("Error in writing Pre-Config features to XML file.");
-                    logger.Fatal("Error in writing Pre-Config features to XML file.", ex.Message.ToString());
+                    logger.Fatal("Error in writing Pre-Config features to XML file.", ex.Message);
 
                 }
             }
