@@ -41,7 +41,7 @@ namespace SUPDInstaller.Commands
         public override bool CanExecute(object parameter)
         {
             // An unchecked licence always blocks navigation, whatever the base class allows.
-            if (_welcomeVm.AgreeCheck == false)
+            if (!_welcomeVm.AgreeCheck)
             {
                 return false;
             }

@@ -68,7 +68,7 @@ namespace SUPDInstaller.Commands
                 PowershellHelperModel helper = new PowershellHelperModel();
                 // The address check is skipped once Next has been pressed on the additional info
                 // page.
-                if (InstallationOptions.NextPressedPort == false)
+                if (!InstallationOptions.NextPressedPort)
                 {
                     bool isvalidaddress = helper.CheckValidAddress();
                     if (!isvalidaddress)

@@ -19,8 +19,6 @@ namespace SUPDInstaller.Models
             powershellHelper = new PowerShellCommandGenerator();
             PortNames = powershellHelper.GetPrinterPortNames();
             logger.Info("Existing Port info: " + String.Join("\n ", PortNames));
-            if (PortNames == null)
-            { }
         }
 
         public string GetQueueName(string DriverName, bool DuplicateQname = false)
